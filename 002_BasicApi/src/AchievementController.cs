@@ -189,7 +189,7 @@ public class AchievementController : MonoBehaviour {
 
     public void BackToMenu()
     {
-        SceneManager.LoadScene("Menu3d");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Menu3d");
     }
 
 }

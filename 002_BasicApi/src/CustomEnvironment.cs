@@ -42,7 +42,7 @@ public class CustomEnvironment: MonoBehaviour {
 	public GameObject[] PremadeTracks;
 	public SplineWalkerDistance[] SplineWalkers;
 	public SplineWalkerDistance[] OppositeSplineWalkers;
-	private int TrackIndex = 0;
+	public int TrackIndex = 0;
 	public Transform startingPosition;
 	public SceneManager scenemanager;
 	public Button EditButton;

@@ -55,12 +55,12 @@ public class TrackSelector : MonoBehaviour
         // LoadScene runs.
         PlayerPrefs.SetInt("LevelRequested", 14);
         PlayerPrefs.SetInt("TrackRequested", TrackIndex);
-        SceneManager.LoadScene("AdScene");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("AdScene");
     }
 
     public void BackToMenu()
     {
-        SceneManager.LoadScene("Menu3d");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Menu3d");
     }
 
     public void ClearAllEnvironments()

@@ -124,6 +124,7 @@ public class TrainController : MonoBehaviour
     public Transform ACLOS3Hood, SD7Hood;
 
     public bool DoorOpen;
+    public bool InsideCab, Shunting;
     public Sprite DoorOpenSprite, DoorCloseSprite;
     public Button DoorOpenButton, DoorOpenButtonOld;
 
@@ -159,7 +160,7 @@ public class TrainController : MonoBehaviour
         if (!IsOppositeTrain)
         {
             //Track level starts in analytics
-            Scene scene = SceneManager.GetActiveScene();
+            Scene scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
             Analytics.CustomEvent("StartLevel", new Dictionary<string, object>
             {
                 { "Scene", scene.name}
@@ -883,10 +884,12 @@ public class TrainController : MonoBehaviour
         if(inside)
         {
             MySoundManager[SelectedEngine].Muffled = true;
+            InsideCab = true;
         }
         else
         {
             MySoundManager[SelectedEngine].Muffled = false;
+            InsideCab = false;
         }
         if (StationCamera1 != null)
         {
@@ -1219,6 +1222,7 @@ public class TrainController : MonoBehaviour
     public void Update()
     {
             AdjustAnimationSpeed();
+            CartSpacer();
         if (IsOppositeTrain)
         {
             if (OppositeEngine.SelectedEngine != SelectedEngine)
