@@ -31,9 +31,12 @@ namespace UnityEngine
         internal static string loadedScene = "";
         static string pendingLoad;
         static GameObject mouseTarget;
-        static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<Tuple<Type, string>, MethodInfo> messages = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
         public static void Print(string line) { Out.WriteLine(line); }
+
+        // The loaded scene's objects, in the order they were made.
+        public static GameObject[] SceneObjects { get { return objects.ToArray(); } }
 
         // Back to a fresh start: no scene, no saved preferences, no input, time at zero.
         public static void Reset()
@@ -151,12 +154,16 @@ namespace UnityEngine
                     Send(s, message);
         }
 
+        // The object under the mouse, seen through any active camera.
         static GameObject RaycastMouse()
         {
             RaycastHit hit;
-            Camera cam = Camera.main;
-            if (cam && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity))
-                return hit.transform.gameObject;
+            foreach (GameObject go in objects.ToArray())
+            {
+                Camera cam = go.GetComponent<Camera>();
+                if (cam && cam.isActiveAndEnabled && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, Mathf.Infinity))
+                    return hit.transform.gameObject;
+            }
             return null;
         }
 
@@ -173,7 +180,7 @@ namespace UnityEngine
         internal static void Send(Component c, string message)
         {
             Type type = c.GetType();
-            string key = type.FullName + "." + message;
+            Tuple<Type, string> key = Tuple.Create(type, message);
             MethodInfo method;
             if (!messages.TryGetValue(key, out method))
             {

@@ -142,6 +142,13 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
+        // The stored value whatever its type, for the host to show; null when the key is missing.
+        public static object Stored(string key)
+        {
+            object value;
+            return values.TryGetValue(key, out value) ? value : null;
+        }
+
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
