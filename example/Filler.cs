@@ -19,7 +19,7 @@ namespace Example
         {
             { "TrainController.Engines", 56 }, { "TrainController.MySoundManager", 56 },
             { "TrainController.Carts", 8 }, { "TrainController.CartTransforms", 8 },
-            { "TrainController.TrainAnimations", 3 }, { "Menu3D.LevelBackgrounds", 11 },
+            { "Menu3D.LevelBackgrounds", 11 },
             { "Options.OptionsButtons", 11 }, { "TrackSelector.TrackSprites", 3 }, { "TrackCull.Tracks", 4 },
             { "AchievementController.AchievementValues", 6 }, { "AchievementController.AchievementTitles", 6 },
             { "AchievementController.AchievementDescriptions", 6 }, { "AchievementController.AchievementImage", 6 },

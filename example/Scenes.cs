@@ -191,6 +191,9 @@ namespace Example
             train.TenderTransform = train.TenderController.transform;
             train.Carts = Enumerable.Range(0, 8).Select(i => (SplineWalkerDistance)Walker(name + "Car" + i, spline, distance - 8.65f - 7.55f * (i + 1), speed)).ToArray();
             train.CartTransforms = train.Carts.Select(c => c.transform).ToArray();
+            train.TrainAnimations = Enumerable.Range(0, 3).Select(i => Child(train.transform, "Wheels" + i, Vector3.zero)).ToArray();
+            foreach (GameObject wheels in train.TrainAnimations)
+                wheels.AddComponent<Animation>();
             return train;
         }
 
@@ -224,9 +227,6 @@ namespace Example
             train.TrainInformation = info;
             train.Engines = info.TrainInformation.Select(e => e.transform).ToArray();
             train.MySoundManager = info.TrainInformation.Select(e => Sounds(e)).ToArray();
-            train.TrainAnimations = Enumerable.Range(0, 3).Select(i => Child(train.transform, "Wheels" + i, Vector3.zero)).ToArray();
-            foreach (GameObject wheels in train.TrainAnimations)
-                wheels.AddComponent<Animation>();
             Child(train.Engines[53], "Gear", Vector3.zero).AddComponent<Animator>();
             Camera camera = parts.Camera = train.CameraMain = MainCamera(train.transform);
             // The firebox in the cab of the LNER A4, in front of its cab camera.

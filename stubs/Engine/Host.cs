@@ -205,7 +205,7 @@ namespace UnityEngine
         static void Report(Exception e)
         {
             Exceptions.Add(e.ToString());
-            Print(e.GetType().Name + ": " + e.Message);
+            Print(e.GetType().Name + ": " + e.Message); if (Environment.GetEnvironmentVariable("STACK") != null) Print(e.StackTrace);
         }
 
         internal static void Awaken(Component c)

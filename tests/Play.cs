@@ -1,0 +1,45 @@
+// A player at the host example: runs commands through the same scenes a user gets and keeps what
+// the game prints.
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public class Play
+    {
+        readonly StringWriter output = new StringWriter();
+        readonly Session session;
+
+        public Play(string scene = null)
+        {
+            session = new Session(output);
+            Random.InitState(7);
+            if (scene != null)
+                Run("load " + scene);
+        }
+
+        // Runs the commands and returns what they printed.
+        public string Run(params string[] commands)
+        {
+            int start = output.GetStringBuilder().Length;
+            foreach (string command in commands)
+                session.Run(command);
+            string printed = output.ToString().Substring(start);
+            Assert.Empty(Host.Exceptions);
+            Assert.DoesNotContain("Error: ", printed);
+            return printed;
+        }
+
+        public string Get(string member)
+        {
+            string line = Run("get " + member).Trim();
+            return line.Substring(line.IndexOf(" = ") + 3);
+        }
+
+        public T Find<T>() where T : Component { return (T)Session.Find(typeof(T).Name); }
+    }
+}
