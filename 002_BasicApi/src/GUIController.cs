@@ -556,10 +556,10 @@ public class GUIController : MonoBehaviour {
         }
         BreakesAdjusted = true;
         if (StopSpeed > 0) {
-            StartCoroutine(Train.FasterWait());
+            StartCoroutine(Train.FasterWait(StopSpeed));
         } else {
             if (StopSpeed < 0) {
-                StartCoroutine(Train.SlowerWait());
+                StartCoroutine(Train.SlowerWait(StopSpeed));
             }
         }
 

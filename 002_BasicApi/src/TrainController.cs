@@ -306,9 +306,9 @@ public class TrainController : MonoBehaviour
         BreakesAdjusted = true;
 
         if (StopSpeed > 0)
-            StartCoroutine(FasterWait());
+            StartCoroutine(FasterWait(StopSpeed));
         else if (StopSpeed < 0)
-            StartCoroutine(SlowerWait());
+            StartCoroutine(SlowerWait(StopSpeed));
 
         BreakesAdjusted = false;
         
@@ -324,9 +324,9 @@ public class TrainController : MonoBehaviour
         }
     }
 
-    public IEnumerator SlowerWait()
+    public IEnumerator SlowerWait(float Target = 0)
     {
-        while (SplineCurvy.Speed > 0)
+        while (SplineCurvy.Speed > Target)
         {
             yield return new WaitForSeconds(.25f);
             GoSlower();
@@ -334,9 +334,9 @@ public class TrainController : MonoBehaviour
     }
 
     //Detection when to stop sounds
-    public IEnumerator FasterWait()
+    public IEnumerator FasterWait(float Target = 0)
     {
-        while (SplineCurvy.Speed < 0)
+        while (SplineCurvy.Speed < Target)
         {
             yield return new WaitForSeconds(.25f);
             GoFaster();
