@@ -375,7 +375,7 @@ namespace Example
             // The older spline cart and its track points.
             GameObject path = new GameObject("OldCartPath");
             for (int i = 0; i < 13; i++)
-                Child(path.transform, "Point" + i.ToString("00"), new Vector3(-10, 0, i * 50));
+                Child(path.transform, "Point" + i.ToString("00"), new Vector3(-10, 0, i * 50 - 200));
             foreach (int number in new[] { 1, 6 })
             {
                 CartController cart = Script<CartController>(number == 1 ? "OldCart" : "OldCart" + number);

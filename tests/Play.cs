@@ -1,6 +1,7 @@
 // A player at the host example: runs commands through the same scenes a user gets and keeps what
 // the game prints.
 using System.IO;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,10 @@ namespace Tests
 
         public Play(string scene = null)
         {
+            // The game's statics start as they do in a new process.
+            foreach (System.Type type in new[] { typeof(AchievementStatus), typeof(TrainController) })
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public))
+                    f.SetValue(null, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
             session = new Session(output);
             Random.InitState(7);
             if (scene != null)
