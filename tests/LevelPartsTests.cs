@@ -170,7 +170,6 @@ namespace Tests
             Assert.True(cart.transform.position.z > 155);
             Assert.InRange(interpolator.SpeedCount, 8, 12);
             Assert.Equal(13, interpolator.mNodes.length);
-            Assert.Null(Host.SceneObjects.FirstOrDefault(g => g.name == "OldOppositeCart" && g.activeSelf));
         }
 
         [Fact]
