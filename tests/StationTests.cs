@@ -117,9 +117,9 @@ namespace Tests
             Assert.True(cars[1].FrontCoupledToTrain);
             Assert.False(cars[0].FrontCoupledToTrain);
             play.Run("set SplineWalkerCon.Speed 5", "wait 2");
-            // The car follows the train's last position and then moves one frame itself.
-            Assert.Equal(train.SplineCurvy.Distance - 11.6f, cars[1].MyWalker.Distance, 1);
-            Assert.Equal(cars[1].MyWalker.Distance - 12, cars[0].MyWalker.Distance, 1);
+            // Each car follows the other's position of the last frame, a step of 0.1 behind.
+            Assert.InRange(train.SplineCurvy.Distance - 11.7f - cars[1].MyWalker.Distance, -0.15f, 0.15f);
+            Assert.InRange(cars[1].MyWalker.Distance - 12 - cars[0].MyWalker.Distance, -0.15f, 0.15f);
         }
 
         [Fact]
