@@ -34,7 +34,7 @@ namespace Tests
             foreach (string command in commands)
                 session.Run(command);
             string printed = output.ToString().Substring(start);
-            Assert.Empty(Host.Exceptions);
+            Assert.True(Host.Exceptions.Count == 0, string.Join("\n", Host.Exceptions));
             Assert.DoesNotContain("Error: ", printed);
             return printed;
         }

@@ -105,17 +105,14 @@ namespace UnityEngine
                 Prefab(child.gameObject);
         }
 
-        // One frame: input, Start, FixedUpdate, Update, coroutines, LateUpdate, OnGUI, then the
-        // destructions and the scene load asked for during the frame.
+        // One frame in the engine's order: Start, FixedUpdate, mouse messages, Update,
+        // coroutines, LateUpdate, OnGUI, then the destructions and the scene load asked for
+        // during the frame.
         public static void Frame()
         {
             frame++;
             time += FrameTime;
             Input.BeginFrame();
-            if (Input.mouseDown[0])
-                mouseTarget = MouseMessage(RaycastMouse(), "OnMouseDown");
-            if (Input.mouseUp[0] && mouseTarget)
-                MouseMessage(mouseTarget, "OnMouseUp");
             List<MonoBehaviour> scripts = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
                 foreach (Component c in go.components.ToArray())
@@ -128,6 +125,10 @@ namespace UnityEngine
                     Send(s, "Start");
                 }
             Pass(scripts, "FixedUpdate");
+            if (Input.mouseDown[0])
+                mouseTarget = MouseMessage(RaycastMouse(), "OnMouseDown");
+            if (Input.mouseUp[0] && mouseTarget)
+                MouseMessage(mouseTarget, "OnMouseUp");
             Pass(scripts, "Update");
             foreach (Coroutine co in coroutines.ToArray())
             {
