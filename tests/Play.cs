@@ -17,14 +17,19 @@ namespace Tests
 
         public Play(string scene = null)
         {
-            // The game's statics start as they do in a new process.
-            foreach (System.Type type in new[] { typeof(AchievementStatus), typeof(TrainController) })
-                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public))
-                    f.SetValue(null, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
+            Restart();
             session = new Session(output);
             Random.InitState(7);
             if (scene != null)
                 Run("load " + scene);
+        }
+
+        // The game's statics start again as in a new process; the saved preferences stay.
+        public void Restart()
+        {
+            foreach (System.Type type in new[] { typeof(AchievementStatus), typeof(TrainController) })
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public))
+                    f.SetValue(null, f.FieldType.IsValueType ? System.Activator.CreateInstance(f.FieldType) : null);
         }
 
         // Runs the commands and returns what they printed.
