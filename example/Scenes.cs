@@ -148,7 +148,7 @@ namespace Example
         static void Achievements()
         {
             Script<AchievementController>("Achievements");
-            Script<AchievementMessage>("AchievementPopup");
+            Popup();
         }
 
         static void Score()
@@ -370,7 +370,7 @@ namespace Example
             }
             Script<ResizeTexture>("Overlay").gameObject.AddComponent<GUITexture>();
             Script<PositionOffset>("Offset");
-            Script<AchievementMessage>("AchievementPopup");
+            Popup();
 
             // The older spline cart and its track points.
             GameObject path = new GameObject("OldCartPath");
@@ -418,6 +418,16 @@ namespace Example
                 if (f.FieldType == typeof(Transform) && (f.Name.Contains("Tender") || f.Name.StartsWith("EmdF9B") || f.Name.StartsWith("Cab")))
                     ((Transform)f.GetValue(train)).gameObject.SetActive(false);
             }
+        }
+
+        // The achievement popup, its texts inside its box.
+        static void Popup()
+        {
+            AchievementMessage popup = Script<AchievementMessage>("AchievementPopup");
+            popup.MessageBox = Child(popup.transform, "MessageBox", Vector3.zero);
+            popup.AchievementTitle = Child(popup.MessageBox.transform, "AchievementTitle", Vector3.zero).AddComponent<Text>();
+            popup.AchievementValue = Child(popup.MessageBox.transform, "AchievementValue", Vector3.zero).AddComponent<Text>();
+            popup.AchievementDescription = Child(popup.MessageBox.transform, "AchievementDescription", Vector3.zero).AddComponent<Text>();
         }
 
         static SoundManager Sounds(EngineInfo engine)

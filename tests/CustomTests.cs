@@ -161,6 +161,7 @@ namespace Tests
             Assert.True(custom.CanvasItemsPlay[0].activeSelf);
             Assert.False(AudioListener.pause);
             Assert.True(custom.PrefabsDistanceScripts[0].enabled);
+            Assert.Equal(4, QualitySettings.GetQualityLevel());
             Assert.Equal(1, PlayerPrefs.GetInt("PlacedObjectsCount-2"));
             Assert.Equal(1, PlayerPrefs.GetInt("TerrainID-2"));
             Assert.Equal(custom.PlacedObjectsPosition[0], PlayerPrefsX.GetVector3("PlacedObjectsPosition0-2"));

@@ -122,6 +122,22 @@ namespace Tests
             Assert.InRange(cars[1].MyWalker.Distance - 12 - cars[0].MyWalker.Distance, -0.15f, 0.15f);
         }
 
+        [Theory]
+        [InlineData(9, false, false, 0)]
+        [InlineData(9, true, false, 9)]
+        [InlineData(12, false, true, 5.1f)]
+        [InlineData(31, true, true, 20)]
+        [InlineData(9, false, true, 8.8f)]
+        public void CouplingDistancesGrowWithADoubleEngineOrATender(int engine, bool doubleEngine, bool tender, float distance)
+        {
+            Play play = Level("Desert");
+            TrainController train = play.Find<TrainController>();
+            train.SelectedEngine = engine;
+            train.Tender.gameObject.SetActive(tender);
+            play.Find<DoubleEngineController>().DoubleEngineEnabled = doubleEngine;
+            Assert.Equal(distance, play.Find<ShuntingController>().AdjustBackCoupleDistance(), 3);
+        }
+
         [Fact]
         public void J33_TheTrackEndCrashesCountsAndBacksOff()
         {

@@ -206,7 +206,7 @@ namespace UnityEngine
         static void Report(Exception e)
         {
             Exceptions.Add(e.ToString());
-            Print(e.GetType().Name + ": " + e.Message); if (Environment.GetEnvironmentVariable("STACK") != null) Print(e.StackTrace);
+            Print(e.GetType().Name + ": " + e.Message);
         }
 
         internal static void Awaken(Component c)
