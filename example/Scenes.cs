@@ -372,10 +372,11 @@ namespace Example
             Script<PositionOffset>("Offset");
             Popup();
 
-            // The older spline cart and its track points.
+            // The older spline cart and its track points, on a line beside the main line; the cart
+            // starts at point 07, 10 behind the train, and the opposite one at point 37.
             GameObject path = new GameObject("OldCartPath");
-            for (int i = 0; i < 13; i++)
-                Child(path.transform, "Point" + i.ToString("00"), new Vector3(-10, 0, i * 50 - 200));
+            for (int i = 0; i < 45; i++)
+                Child(path.transform, "Point" + i.ToString("00"), new Vector3(-3, 0, i * 50 - 210));
             foreach (int number in new[] { 1, 6 })
             {
                 CartController cart = Script<CartController>(number == 1 ? "OldCart" : "OldCart" + number);
@@ -392,7 +393,7 @@ namespace Example
             oppositeCart.Delay = true;
             oppositeCart.Follower = train.transform;
             oppositeCart.Engine = train;
-            oppositeCart.StartPosition = path.transform.GetChild(5);
+            oppositeCart.StartPosition = path.transform.GetChild(37);
 
             GameObject ground = Tagged("Ground", "Ground", new Vector3(-250, 0, -250));
             BoxCollider groundBox = ground.AddComponent<BoxCollider>();

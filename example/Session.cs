@@ -71,7 +71,7 @@ namespace Example
                     Input.SetButton(args[0], name == "hold");
                     break;
                 case "axis":
-                    Input.SetAxis(args[0], Parse<float>(args[1]));
+                    Input.SetAxis(string.Join(" ", args.Take(args.Length - 1)), Parse<float>(args[args.Length - 1]));
                     break;
                 case "mouse":
                     Input.mousePosition = new Vector3(Parse<float>(args[0]), Parse<float>(args[1]), 0);
@@ -99,7 +99,8 @@ namespace Example
                     Host.Print(args[0] + " = " + Format(Member(args[0], null)));
                     break;
                 case "pref":
-                    Host.Print(args[0] + " = " + Format(PlayerPrefs.Stored(args[0])));
+                    string key = line.Substring(name.Length).Trim();
+                    Host.Print(key + " = " + Format(PlayerPrefs.Stored(key)));
                     break;
                 case "show":
                     Show();

@@ -24,7 +24,7 @@ namespace Tests
             Play play = OpenFirebox(1);
             Assert.True(AchievementStatus.isAchievementEarned("Fire Man"));
             Assert.Equal(5, AchievementStatus.TotalPoints);
-            Assert.Equal("True", PlayerPrefs.GetString("Fire Man"));
+            Assert.Contains("Fire Man = True", play.Run("pref Fire Man"));
             play.Restart();
             Assert.Contains("TotalAchievementPoints: 5", play.Run("load Achievements", "show"));
             Assert.True(AchievementStatus.AchievementList[19].Earned);

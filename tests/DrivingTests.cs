@@ -222,6 +222,13 @@ namespace Tests
             play.Run("key C", "frames 1");
             Assert.True(train.PathPA5[0].gameObject.activeSelf);
             Assert.False(train.CPRailBoxCars[0].gameObject.activeSelf);
+            string[] others = { "CartTransforms", "Engines" };
+            var sets = typeof(TrainController).GetFields().Where(f => f.FieldType == typeof(Transform[]) && !others.Contains(f.Name));
+            for (int i = 0; i < 41; i++)
+            {
+                play.Run("call GUIController.ChangeCars");
+                Assert.Single(sets, f => ((Transform[])f.GetValue(train))[0].gameObject.activeSelf);
+            }
         }
 
         [Theory]
@@ -338,6 +345,10 @@ namespace Tests
             play.Run("wait 6");
             Assert.False(canvas.enabled);
             play.Run("axis Vertical 1", "frames 1", "axis Vertical 0");
+            Assert.True(canvas.enabled);
+            play.Run("wait 6");
+            Assert.False(canvas.enabled);
+            play.Run("axis Mouse X 0.5", "frames 1", "axis Mouse X 0");
             Assert.True(canvas.enabled);
         }
 

@@ -160,16 +160,20 @@ namespace Tests
         }
 
         [Fact]
-        public void J29_OlderCartFollowsItsPointsAtTheEnginesSpeed()
+        public void J29_OlderCartsKeepTheirGapsBehindTheEngine()
         {
             Play play = Level("Desert");
-            CartController cart = play.Find<CartController>();
-            SplineInterpolator interpolator = cart.GetComponent<SplineInterpolator>();
-            Assert.Equal(new Vector3(-10, 0, 150), cart.transform.position);
-            play.Run("wait 3");
-            Assert.True(cart.transform.position.z > 155);
-            Assert.InRange(interpolator.SpeedCount, 8, 12);
-            Assert.Equal(13, interpolator.mNodes.length);
+            TrainController train = play.Find<TrainController>();
+            CartController car1 = Host.SceneObjects.First(g => g.name == "OldCart").GetComponent<CartController>();
+            CartController car6 = Host.SceneObjects.First(g => g.name == "OldCart6").GetComponent<CartController>();
+            Assert.Equal(new Vector3(-3, 0, 140), car1.transform.position);
+            foreach (int speed in new[] { 10, 20 })
+            {
+                play.Run("set Slider.value " + speed, "wait 15");
+                Assert.Equal(speed, train.SplineCurvy.Speed);
+                Assert.InRange(Vector3.Distance(car1.transform.position, train.transform.position), 10.5f, 11.1f);
+                Assert.InRange(Vector3.Distance(car6.transform.position, train.transform.position), 7.5f, 8.1f);
+            }
         }
 
         [Fact]

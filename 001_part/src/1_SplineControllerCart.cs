@@ -203,25 +203,27 @@ public virtual void  ControlCart (){
 		}
 
 		float Distance = Vector3.Distance(transform.position, Follower.transform.position);
+		// The engine's speed in units a second, as counts of 0.4 units a second.
+		int EngineCount = Engine.GetSpeed() * 5 / 2;
 		// Adjusts in steps of 2 per frame. For car 4 at a distance of 6.2, with SpeedCount 20 and
-		// engine speed 18, SpeedCount drops to 18 and then to 16, and stays there until the gap is
+		// engine count 18, SpeedCount drops to 18 and then to 16, and stays there until the gap is
 		// back in the band, where it is set equal to the engine speed.
 		if(Distance < minDist)			
 		{
 			//Train is too close to engine slow down
-			if(mSplineInterp.SpeedCount >= Engine.GetSpeed())
+			if(mSplineInterp.SpeedCount >= EngineCount)
 				mSplineInterp.SpeedCount -= 2;
 		}
 		else if(Distance > maxDist)		
 		{
 			//Train is too far from engine speed up
-			if(mSplineInterp.SpeedCount <= Engine.GetSpeed())
+			if(mSplineInterp.SpeedCount <= EngineCount)
 				mSplineInterp.SpeedCount += 2;				
 		}
 		else
 		{
 			//Set speed to match engine speed
-			mSplineInterp.SpeedCount = Engine.GetSpeed();
+			mSplineInterp.SpeedCount = EngineCount;
 		}
 	}
 	else

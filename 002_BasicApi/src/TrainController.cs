@@ -1299,6 +1299,9 @@ public class TrainController : MonoBehaviour
         Transform[] HideX72500 = X72500;
         HideCars(HideX72500);
 
+        Transform[] HideX73500 = X73500;
+        HideCars(HideX73500);
+
         Transform[] HidecarW8 = RussianCoachesBlue;
         HideCars(HidecarW8);
 
