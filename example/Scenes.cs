@@ -297,12 +297,12 @@ namespace Example
             foreach (GameObject second in doubleEngine.DoubleEngines)
                 second.AddComponent<CartSpacer>().Distance = 8;
 
-            // Two shunting cars waiting on the siding.
-            foreach (int i in new[] { 0, 1 })
+            // Two shunting cars waiting on the siding and one on the main line behind the train.
+            foreach (int i in new[] { 0, 1, 2 })
             {
-                SplineWalkerCon walker = Walker("ShuntingCar" + i, siding, 250 + 12 * i, 0);
+                SplineWalkerCon walker = i < 2 ? Walker("ShuntingCar" + i, siding, 250 + 12 * i, 0) : Walker("ShuntingCar" + i, main, 60, 0);
                 walker.tag = "ShuntingCar";
-                walker.AdditionalTags = "UpperTrack";
+                walker.AdditionalTags = i < 2 ? "UpperTrack" : "MainTrack";
                 FlexibleCarSpacer spacer = walker.gameObject.AddComponent<FlexibleCarSpacer>();
                 spacer.MyWalker = walker;
                 spacer.MyWidth = 12;
@@ -312,11 +312,15 @@ namespace Example
                 shunting.MyWalker = walker;
                 shunting.MyFlexibleCarSpacer = spacer;
                 shunting.FrontCoupleDistance = 1;
-                walker.transform.position = siding.Interpolate(walker.Distance, out Vector3 tangent);
+                walker.transform.position = walker.Spline.Interpolate(walker.Distance, out Vector3 tangent);
                 walker.transform.rotation = Quaternion.LookRotation(tangent);
             }
-            StopperController stopper = Tagged("Stopper", "Untagged", new Vector3(0, 0, 2000)).AddComponent<StopperController>();
-            stopper.MySplinePoint = main.ControlPoints[20].transform;
+            // Stoppers at the ends of the main line and the siding.
+            foreach (CurvySpline track in new[] { main, siding })
+            {
+                Transform end = track.ControlPoints[track.ControlPoints.Count - 1].transform;
+                Tagged("Stopper", "Untagged", end.position).AddComponent<StopperController>().MySplinePoint = end;
+            }
 
             TrainController opposite = parts.Opposite = Train("OppositeTrain", oppositeLine, 100, 20, true);
             opposite.gameObject.AddComponent<OppositeTrainController>();

@@ -107,19 +107,22 @@ namespace Tests
         }
 
         [Fact]
-        public void ACarBehindTheTrainCouplesToItsBack()
+        public void J32_TheCarBehindCouplesToTheTrainsBackAndFollows()
         {
             Play play = Level("Desert", "Slider", "False");
             TrainController train = play.Find<TrainController>();
-            ShuntingController[] cars = Host.SceneObjects.Select(g => g.GetComponent<ShuntingController>()).Where(c => c).ToArray();
-            train.SplineCurvy.Spline = cars[1].MyWalker.Spline;
-            play.Run("toolbar 1", "set SplineWalkerCon.Distance 272", "set SplineWalkerCon.Speed 0", "frames 2");
-            Assert.True(cars[1].FrontCoupledToTrain);
-            Assert.False(cars[0].FrontCoupledToTrain);
-            play.Run("set SplineWalkerCon.Speed 5", "wait 2");
-            // Each car follows the other's position of the last frame, a step of 0.1 behind.
-            Assert.InRange(train.SplineCurvy.Distance - 11.7f - cars[1].MyWalker.Distance, -0.15f, 0.15f);
-            Assert.InRange(cars[1].MyWalker.Distance - 12 - cars[0].MyWalker.Distance, -0.15f, 0.15f);
+            ShuntingController car = Host.SceneObjects.First(g => g.name == "ShuntingCar2").GetComponent<ShuntingController>();
+            play.Run("set SplineWalkerCon.Speed -10", "wait 7");
+            Assert.False(car.FrontCoupledToTrain);
+            play.Run("wait 1");
+            Assert.True(car.FrontCoupledToTrain);
+            play.Run("set SplineWalkerCon.Speed 0", "frames 1", "set SplineWalkerCon.Speed 10", "wait 5");
+            Assert.Equal(10, car.MyWalker.Speed);
+            Assert.Equal(train.SplineCurvy.Distance - 11.7f, car.MyWalker.Distance, 1);
+            play.Run("call CoupleController.ToggleCouple", "wait 3");
+            Assert.False(car.FrontCoupledToTrain);
+            Assert.Equal(0, car.MyWalker.Speed);
+            Assert.True(train.SplineCurvy.Distance - car.MyWalker.Distance > 30);
         }
 
         [Theory]
@@ -168,14 +171,22 @@ namespace Tests
         }
 
         [Fact]
-        public void AShuntingCarAtTheStopperCrashesTheTrain()
+        public void J33_ShuntingCarsPushedToTheSidingsEndCrashThroughItsStopper()
         {
             Play play = Level("Desert", "Slider", "False");
-            SplineWalkerDistance car = Host.SceneObjects.Select(g => g.GetComponent<ShuntingController>()).First(c => c).MyWalker;
-            car.Spline = play.Find<TrainController>().SplineCurvy.Spline;
-            car.Distance = 1997;
-            play.Run("frames 2");
+            TrainController train = play.Find<TrainController>();
+            ShuntingController[] cars = Host.SceneObjects.Select(g => g.GetComponent<ShuntingController>()).Where(c => c).ToArray();
+            play.Run("toolbar 1", "set SplineWalkerCon.Distance 280", "wait 39");
+            Assert.True(cars[0].BackCoupledToTrain);
+            Assert.Equal(0, TrainController.Crashes);
+            Assert.Contains("Crash", play.Run("wait 0.5"));
             Assert.Equal(1, TrainController.Crashes);
+            // The siding's end is 30 ahead of the engine, beyond the pushed cars.
+            Assert.True(Vector3.Distance(train.transform.position, new Vector3(20, 0, 700)) > 25);
+            Assert.True(train.SplineCurvy.Speed < 0);
+            play.Run("wait 3");
+            Assert.Equal(0, train.SplineCurvy.Speed);
+            Assert.True(cars[0].BackCoupledToTrain);
         }
 
         [Fact]
