@@ -298,11 +298,12 @@ namespace Example
                 second.AddComponent<CartSpacer>().Distance = 8;
 
             // Two shunting cars waiting on the siding and one on the main line behind the train.
-            foreach (int i in new[] { 0, 1, 2 })
+            var shuntingCars = new[] { (siding, 250f, "UpperTrack"), (siding, 262f, "UpperTrack"), (main, 60f, "MainTrack") };
+            for (int i = 0; i < shuntingCars.Length; i++)
             {
-                SplineWalkerCon walker = i < 2 ? Walker("ShuntingCar" + i, siding, 250 + 12 * i, 0) : Walker("ShuntingCar" + i, main, 60, 0);
+                SplineWalkerCon walker = Walker("ShuntingCar" + i, shuntingCars[i].Item1, shuntingCars[i].Item2, 0);
                 walker.tag = "ShuntingCar";
-                walker.AdditionalTags = i < 2 ? "UpperTrack" : "MainTrack";
+                walker.AdditionalTags = shuntingCars[i].Item3;
                 FlexibleCarSpacer spacer = walker.gameObject.AddComponent<FlexibleCarSpacer>();
                 spacer.MyWalker = walker;
                 spacer.MyWidth = 12;

@@ -16,6 +16,15 @@ namespace Tests
             return play;
         }
 
+        // The Desert train taking the siding into its two shunting cars, after the given wait.
+        static Play IntoTheSidingCars(string seconds, out ShuntingController[] cars)
+        {
+            Play play = Level("Desert", "Slider", "False");
+            cars = Host.SceneObjects.Select(g => g.GetComponent<ShuntingController>()).Where(c => c).ToArray();
+            play.Run("toolbar 1", "set SplineWalkerCon.Distance 280", "wait " + seconds);
+            return play;
+        }
+
         static int Passengers() { return Host.SceneObjects.Count(g => g.name.StartsWith("Passenger")); }
 
         [Fact]
@@ -89,10 +98,8 @@ namespace Tests
         [Fact]
         public void J32_ShuntingCarsCoupleFollowAndStayWhenDecoupled()
         {
-            Play play = Level("Desert", "Slider", "False");
+            Play play = IntoTheSidingCars("30", out ShuntingController[] cars);
             TrainController train = play.Find<TrainController>();
-            ShuntingController[] cars = Host.SceneObjects.Select(g => g.GetComponent<ShuntingController>()).Where(c => c).ToArray();
-            play.Run("toolbar 1", "set SplineWalkerCon.Distance 280", "wait 30");
             Assert.Equal("SidingSpline", train.SplineCurvy.Spline.name);
             Assert.True(cars[0].BackCoupledToTrain);
             Assert.True(train.Shunting);
@@ -173,10 +180,8 @@ namespace Tests
         [Fact]
         public void J33_ShuntingCarsPushedToTheSidingsEndCrashThroughItsStopper()
         {
-            Play play = Level("Desert", "Slider", "False");
+            Play play = IntoTheSidingCars("39", out ShuntingController[] cars);
             TrainController train = play.Find<TrainController>();
-            ShuntingController[] cars = Host.SceneObjects.Select(g => g.GetComponent<ShuntingController>()).Where(c => c).ToArray();
-            play.Run("toolbar 1", "set SplineWalkerCon.Distance 280", "wait 39");
             Assert.True(cars[0].BackCoupledToTrain);
             Assert.Equal(0, TrainController.Crashes);
             Assert.Contains("Crash", play.Run("wait 0.5"));
