@@ -378,7 +378,8 @@ namespace Example
             Popup();
 
             // The older spline cart and its track points, on a line beside the main line; the cart
-            // starts at point 07, 10 behind the train, and the opposite one at point 37.
+            // starts at point 07, 10 behind the train, and the opposite one at point 37. Car 6
+            // starts following in its Start, the others when they spawn.
             GameObject path = new GameObject("OldCartPath");
             for (int i = 0; i < 45; i++)
                 Child(path.transform, "Point" + i.ToString("00"), new Vector3(-3, 0, i * 50 - 210));
@@ -387,7 +388,7 @@ namespace Example
                 CartController cart = Script<CartController>(number == 1 ? "OldCart" : "OldCart" + number);
                 cart.SplineParent = path;
                 cart.CarNumber = number;
-                cart.Delay = true;
+                cart.Delay = number == 1;
                 cart.Follower = train.transform;
                 cart.Engine = train;
                 cart.StartPosition = path.transform.GetChild(7);

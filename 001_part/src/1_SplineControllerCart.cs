@@ -229,12 +229,13 @@ public virtual void  ControlCart (){
 	else
 	{
 		// Runs once: after the snap to StartPosition, Spawned stays true and the car follows the
-		// spline from then on.
+		// spline from then on, started here unless Start already started it.
 		transform.position = StartPosition.position;
 		transform.rotation = StartPosition.rotation;
 		Delay = false;
 		Spawned = true;
-		FollowSpline();
+		if (mSplineInterp.mState == "Reset")
+			FollowSpline();
 	}
 }
 

@@ -124,7 +124,7 @@ colorWhite = Color.white;
 	else
 		Subway = false;
 	
-	if(PlayerPrefs.GetString("Night") != null)
+	if(PlayerPrefs.HasKey("Night"))
 	{
 		if(PlayerPrefs.GetString("Night") == "True")
 			Night();
@@ -137,7 +137,7 @@ colorWhite = Color.white;
 /// disabling and re-enabling.
 /// </summary>
 public virtual void  OnEnable (){
-	if(PlayerPrefs.GetString("Night") != null)
+	if(PlayerPrefs.HasKey("Night"))
 	{
 		if(PlayerPrefs.GetString("Night") == "True")
 			Night();

@@ -255,7 +255,7 @@ public class TrainController : MonoBehaviour
     void OnDrawGizmos()
     {
         Transform[] ts = GetTransforms();
-        if (ts.Length < 2)
+        if (ts == null || ts.Length < 2)
             return;
 
         Vector3 start = ts[0].position;
@@ -281,7 +281,7 @@ public class TrainController : MonoBehaviour
         }
         else
         {
-            if (PlayerPrefs.GetString("Metric") != null)
+            if (PlayerPrefs.HasKey("Metric"))
             {
                 if (PlayerPrefs.GetString("Metric") == "True")
                     Metric = true;
@@ -980,14 +980,14 @@ public class TrainController : MonoBehaviour
         {
             float distance4 = Vector3.Distance(transform.position, SubwayStart.position);
             float distance5 = Vector3.Distance(transform.position, SubwayExit.position);
-            if (distance4 <= 10)
+            if (distance4 <= 10 && !Subway)
             {
                 Subway = true;
                 mSplineInterp.SetSubway(true);
                 ToggleInsiteCabView(true);
 
             }
-            if (distance5 <= 10)
+            if (distance5 <= 10 && Subway)
             {
                 Subway = false;
                 mSplineInterp.SetSubway(false);
@@ -1388,6 +1388,7 @@ public class TrainController : MonoBehaviour
         CameraCHS4.farClipPlane = 600;
         CameraALCORSC3.farClipPlane = 600;
         CameraSD7.farClipPlane = 600;
+        CameraES44DC.farClipPlane = 600;
     }
 
     public void HideCabs()
