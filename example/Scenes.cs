@@ -363,9 +363,10 @@ namespace Example
             Script<UICamera>("UICamera");
             MeshMerger fence = Script<MeshMerger>("Fence");
             fence.meshFilters = new MeshFilter[0];
-            foreach (int i in new[] { 0, 1, 2 })
+            foreach (int i in new[] { 0, 1, 2, 3 })
             {
-                GameObject post = Child(fence.transform, "Post" + i, new Vector3(i * 4, 0, 0));
+                // The last part is on the fence itself.
+                GameObject post = i < 3 ? Child(fence.transform, "Post" + i, new Vector3(i * 4, 0, 0)) : fence.gameObject;
                 Mesh mesh = post.AddComponent<MeshFilter>().mesh;
                 mesh.vertices = new[] { Vector3.zero, Vector3.up, Vector3.right };
                 mesh.normals = new[] { Vector3.back, Vector3.back, Vector3.back };
@@ -407,6 +408,7 @@ namespace Example
             groundBox.size = new Vector3(4000, 1, 4000);
             TerrainData terrainData = Art<TerrainData>("TerrainData");
             terrainData.heightmapResolution = 33;
+            terrainData.alphamapResolution = 64;
             ground.AddComponent<Terrain>().terrainData = terrainData;
             ground.AddComponent<TerrainToolkit>();
 

@@ -32,6 +32,7 @@ namespace Tests
             play.Run("call AchievementController.DeleteAllAchievements");
             Assert.False(PlayerPrefs.HasKey("Fire Man"));
             Assert.False(PlayerPrefs.HasKey("FireBoxCount"));
+            Assert.Equal(0, AchievementStatus.FireBoxCount);
             play.Restart();
             Assert.Contains("TotalAchievementPoints: 0", play.Run("load Achievements", "show"));
         }

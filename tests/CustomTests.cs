@@ -152,7 +152,9 @@ namespace Tests
         {
             Play play = Custom(2);
             CustomEnvironment custom = play.Find<CustomEnvironment>();
+            play.Run("set CustomEnvironment.PrefabID 47", "call CustomEnvironment.ChangeRotation");
             Place(play);
+            Quaternion turned = Placed()[0].transform.rotation;
             play.Run("call CustomEnvironment.ChangeTerrain", "call CustomEnvironment.ToggleEditPlayMode", "frames 1");
             Assert.True(custom.Loading.activeSelf);
             play.Run("frames 1");
@@ -175,6 +177,7 @@ namespace Tests
             custom = play.Find<CustomEnvironment>();
             Assert.Single(Placed());
             Assert.Equal(PlayerPrefsX.GetVector3("PlacedObjectsPosition0-2"), Placed()[0].transform.position);
+            Assert.Equal(0, Quaternion.Angle(turned, Placed()[0].transform.rotation), 1);
             Assert.Same(custom.GroundTextures[1], custom.GroundMaterial.GetTexture("_MainTex"));
         }
 
@@ -247,6 +250,8 @@ namespace Tests
             play.Run("call CustomEnvironment.ToggleEditPlayMode", "frames 2", "down", "wait 0.5", "up", "frames 1");
             float[,] heights = data.GetHeights(0, 0, 33, 33);
             float top = heights.Cast<float>().Max();
+            // The cursor's ray meets the ground at x 154.8, z 0: heightmap row 16, column 26.
+            Assert.Equal(top, heights[16, 26]);
             Assert.InRange(top, 0.0661f + 0.0035f, 0.0661f + 0.0065f);
             Assert.Equal(0.0661f, heights[0, 0]);
             float[,,] maps = data.GetAlphamaps(0, 0, 33, 33);

@@ -313,6 +313,7 @@ namespace Tests
             Assert.False(gui.Rain.gameObject.activeSelf);
             Assert.Contains("WeatherText: Night", play.Run("key N", "frames 1", "show"));
             Assert.Contains("WeatherText: Day", play.Run("key N", "frames 1", "show"));
+            Assert.Same(gui.dayMaterial, RenderSettings.skybox);
             play.Run("call GUIController.ToggleLights");
             Assert.True(GameObject.FindGameObjectWithTag("TrainLight").GetComponent<Light>().enabled);
             play.Run("axis Horizontal3 -1", "wait 0.12", "axis Horizontal3 0");

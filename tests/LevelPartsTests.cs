@@ -14,9 +14,9 @@ namespace Tests
         {
             Play play = Level("Desert", "Slider", "False");
             play.Run("set TrainController.SelectedEngine 11", "call GUIController.ChangeEngine", "set SplineWalkerCon.Speed -5", "frames 1");
-            Assert.All(GameObject.FindGameObjectsWithTag("Steam"), s => Assert.Equal(180, s.transform.rotation.y));
+            Assert.All(GameObject.FindGameObjectsWithTag("Steam"), s => Assert.Equal(180, Quaternion.Angle(Quaternion.identity, s.transform.rotation), 1));
             play.Run("set SplineWalkerCon.Speed 5", "frames 1");
-            Assert.All(GameObject.FindGameObjectsWithTag("Steam"), s => Assert.Equal(0, s.transform.rotation.y));
+            Assert.All(GameObject.FindGameObjectsWithTag("Steam"), s => Assert.Equal(0, Quaternion.Angle(Quaternion.identity, s.transform.rotation), 1));
         }
 
         [Fact]
@@ -151,10 +151,11 @@ namespace Tests
             Assert.Same(Camera.main, play.Find<UICamera>().MyCanvas.worldCamera);
             MeshMerger fence = play.Find<MeshMerger>();
             SkinnedMeshRenderer skin = fence.GetComponent<SkinnedMeshRenderer>();
-            Assert.Equal(9, skin.sharedMesh.vertices.Length);
-            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 }, skin.sharedMesh.triangles);
-            Assert.Equal(2, skin.sharedMesh.boneWeights[8].boneIndex0);
-            Assert.Equal(3, skin.bones.Length);
+            Assert.Equal(12, skin.sharedMesh.vertices.Length);
+            Assert.Equal(Enumerable.Range(0, 12), skin.sharedMesh.triangles);
+            Assert.Equal(3, skin.sharedMesh.boneWeights[11].boneIndex0);
+            Assert.Equal(4, skin.bones.Length);
+            Assert.Same(skin, fence.GetComponent<Renderer>());
             Assert.False(fence.transform.GetChild(0).GetComponent<MeshRenderer>().enabled);
             Assert.Equal(new Rect(0, 0, 1920, 1080), play.Find<ResizeTexture>().GetComponent<GUITexture>().pixelInset);
         }

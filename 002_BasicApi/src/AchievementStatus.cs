@@ -563,6 +563,13 @@ public static class AchievementStatus{
 	/// </summary>
 	public static void DeleteAllAchievments(){
 		PlayerPrefs.DeleteAll ();
+		// The progress held in memory goes too, so that the next save does not write it back.
+		Track1 = Track2 = Track3 = DriveTrack1 = DriveTrack2 = DriveTrack3 = false;
+		PassengerFarmLand = PassengerMountainTrail = PassengerAirportRun = PassengerCity = PassengerDesert = false;
+		PassengerEnglishCountry = PassengerIndianScene = PassengerMetro = PassengerSubway = false;
+		WeatherFarmLand = WeatherMountainTrail = WeatherAirportRun = WeatherCity = WeatherDesert = false;
+		WeatherEnglishCountry = WeatherIndianScene = WeatherMetro = false;
+		BackCoupleCount = DriverMode = FireBoxCount = PassengerCrashCount = FreightCrashCount = SubwayStationCount = 0;
 		InitiateAchievements ();
 		foreach(Achievement ach in AchievementList){
 			if(PlayerPrefs.HasKey(ach.AchievementTitle)){

@@ -411,7 +411,7 @@ public class CustomEnvironment: MonoBehaviour {
 									NewItem.transform.Rotate (0, 0, 90);
 								} else if (PrefabIndex == 9) {
 									NewItem.transform.Rotate (0, 0, 90);
-								} else if (PrefabIndex == 34) {
+								} else if (PrefabIndex == 34 || PrefabIndex == 47 || PrefabIndex == 48 || PrefabIndex == 49 || PrefabIndex == 59) {
 									NewItem.transform.Rotate (0, 0, 90);
 								} else {
 									NewItem.transform.Rotate (0, 90, 0);

@@ -799,7 +799,8 @@ public class GUIController : MonoBehaviour {
     }
 
     void Day() {
-        if (Rain.gameObject.activeInHierarchy == false) {
+        // Called while the day sky shows, as ToggleWeather does before RainOn, it brings the rain sky.
+        if (RenderSettings.skybox == dayMaterial) {
             RenderSettings.skybox = rainMaterial;
             RenderSettings.fog = true;
             RenderSettings.fogColor = FogDayColor;

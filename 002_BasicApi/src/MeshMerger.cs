@@ -137,6 +137,8 @@ public class MeshMerger : MonoBehaviour
         skinnedMesh.triangles = tri;
         skinnedMesh.bindposes = bindPoses;
 
+        // An object holds one renderer, so a mesh renderer on this object gives way to the skinned one.
+        if (GetComponent<MeshRenderer>()) DestroyImmediate(GetComponent<MeshRenderer>());
         SkinnedMeshRenderer skin = gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
         skin.sharedMesh = skinnedMesh;
         skin.bones = bones;

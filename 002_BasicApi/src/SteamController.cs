@@ -19,15 +19,15 @@ public class SteamController : MonoBehaviour
             Steams = GameObject.FindGameObjectsWithTag("Steam");
             if(MyTrainController.GetSpeed() < 0){
                 foreach(GameObject SteamObj in Steams){
-                    if(SteamObj.transform.rotation.y != 180){
-                        SteamObj.transform.rotation = new Quaternion(SteamObj.transform.rotation.x, 180, SteamObj.transform.rotation.z, SteamObj.transform.rotation.w);
+                    if(SteamObj.transform.eulerAngles.y != 180){
+                        SteamObj.transform.eulerAngles = new Vector3(SteamObj.transform.eulerAngles.x, 180, SteamObj.transform.eulerAngles.z);
                     }
                 }
             }
             else if (MyTrainController.GetSpeed() >= 0){
                 foreach(GameObject SteamObj in Steams){
-                    if(SteamObj.transform.rotation.y != 0){
-                        SteamObj.transform.rotation = new Quaternion(SteamObj.transform.rotation.x, 0, SteamObj.transform.rotation.z, SteamObj.transform.rotation.w);
+                    if(SteamObj.transform.eulerAngles.y != 0){
+                        SteamObj.transform.eulerAngles = new Vector3(SteamObj.transform.eulerAngles.x, 0, SteamObj.transform.eulerAngles.z);
                     }
                 }
             }

@@ -117,10 +117,10 @@ public class TerrainPainter : MonoBehaviour {
 	void GetHeightmapPosition()
 	{
 		Vector3 pos = terrain.transform.position;
-		// The hit's share of the terrain size is scaled to the alphamap size; a hit at x 250 on a
-		// 500-wide terrain at the origin with alphamapWidth 512 gives 256.
-		heightmapPos.x = (rayHitPoint.x - pos.x) / terrain.terrainData.size.x * terrain.terrainData.alphamapWidth;
-		heightmapPos.z = (rayHitPoint.z - pos.z) / terrain.terrainData.size.z * terrain.terrainData.alphamapHeight;
+		// The hit's share of the terrain size is scaled to the heightmap's last index; a hit at x 250
+		// on a 500-wide terrain at the origin with heightmapWidth 513 gives 256.
+		heightmapPos.x = (rayHitPoint.x - pos.x) / terrain.terrainData.size.x * (heightmapWidth - 1);
+		heightmapPos.z = (rayHitPoint.z - pos.z) / terrain.terrainData.size.z * (heightmapHeight - 1);
 	}
 
 	public void SwitchToUp(){

@@ -23,7 +23,8 @@ public class TerrainToolkit : MonoBehaviour
         {
             for (int x = 0; x < data.alphamapWidth; x++)
             {
-                float high = Mathf.Clamp01((heights[y, x] - LowHeight) / (HighHeight - LowHeight));
+                float height = heights[y * (data.heightmapHeight - 1) / (data.alphamapHeight - 1), x * (data.heightmapWidth - 1) / (data.alphamapWidth - 1)];
+                float high = Mathf.Clamp01((height - LowHeight) / (HighHeight - LowHeight));
                 maps[y, x, 0] = 1 - high;
                 maps[y, x, 1] = high;
             }

@@ -277,7 +277,7 @@ namespace UnityEngine
 
     public class TerrainData : Object
     {
-        int resolution;
+        int resolution, alphamapSize;
         float[,] heights = new float[0, 0];
         float[,,] alphamaps = new float[0, 0, 0];
 
@@ -291,13 +291,21 @@ namespace UnityEngine
             {
                 resolution = value;
                 heights = new float[value, value];
+            }
+        }
+        public int alphamapResolution
+        {
+            get { return alphamapSize; }
+            set
+            {
+                alphamapSize = value;
                 alphamaps = new float[value, value, alphamapLayers];
             }
         }
         public int heightmapWidth { get { return resolution; } }
         public int heightmapHeight { get { return resolution; } }
-        public int alphamapWidth { get { return resolution; } }
-        public int alphamapHeight { get { return resolution; } }
+        public int alphamapWidth { get { return alphamapSize; } }
+        public int alphamapHeight { get { return alphamapSize; } }
 
         public float[,] GetHeights(int xBase, int yBase, int width, int height)
         {

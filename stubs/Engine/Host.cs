@@ -285,7 +285,7 @@ namespace UnityEngine
             go.components.ForEach(c => c.destroyed = true);
         }
 
-        static void DestroyNow(Object o)
+        internal static void DestroyNow(Object o)
         {
             if (o.destroyed)
                 return;

@@ -132,6 +132,19 @@ namespace UnityEngine
         }
         public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 
+        // The angles that Euler takes back to this rotation, in degrees from 0 to 360.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double ex = Math.Asin(Mathf.Clamp(2 * (w * x - y * z), -1, 1));
+                double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
+                double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+            }
+        }
+        static float Degrees(double radians) { float d = (float)(radians * Mathf.Rad2Deg); return d < 0 ? d + 360 : d; }
+
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {

@@ -51,6 +51,7 @@ namespace UnityEngine
                 Host.destroyQueue.Add(obj);
         }
         public static void DestroyObject(Object obj) { Destroy(obj); }
+        public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
     }
 
     public sealed class GameObject : Object
@@ -137,6 +138,9 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
+            // An object holds one renderer at most, as in the engine.
+            if (typeof(Renderer).IsAssignableFrom(type) && GetComponent(typeof(Renderer)) != null)
+                return null;
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(r.m_Type0) == null)
                     AddComponent(r.m_Type0);
@@ -247,6 +251,11 @@ namespace UnityEngine
         {
             get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+        }
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
         }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
