@@ -198,6 +198,12 @@ namespace Tests
             Assert.Null(custom.CurrentItem);
             Assert.Equal(1, custom.PrefabID);
             Assert.Single(Placed());
+            // Released outside the screen area, it stays held, and pressing it again keeps it.
+            Camera.main.transform.position = item.transform.position + new Vector3(0, 50, 0);
+            Camera.main.transform.rotation = Quaternion.Euler(90, 0, 0);
+            play.Run("mouse 960 540", "down", "frames 1", "mouse 100 540", "up", "frames 1", "mouse 960 540", "frames 1", "down", "frames 1");
+            Assert.True(item);
+            Assert.Same(item, custom.CurrentItem);
         }
 
         [Fact]
@@ -220,6 +226,12 @@ namespace Tests
             Assert.Equal(marker.transform.position, point.transform.position);
             Assert.False(play.Find<FollowCamera>().TrackModifier);
             Vector3 moved = point.transform.position;
+            // Released outside the screen area, it stays held, and pressing it again keeps it.
+            Camera.main.transform.position = moved + new Vector3(0, 50, 0);
+            Camera.main.transform.rotation = Quaternion.Euler(90, 0, 0);
+            play.Run("mouse 960 540", "down", "frames 1", "mouse 100 540", "up", "frames 1", "mouse 960 540", "frames 1", "down", "frames 1", "up", "frames 1");
+            Assert.True(marker);
+            moved = point.transform.position;
             play.Run("call ModifyTrack.SaveEnvironment");
             Assert.Equal(4, PlayerPrefs.GetInt("TrackMarkerCount-1"));
 

@@ -140,7 +140,10 @@ namespace Tests
             Assert.Equal("Cow(Clone)", spawner.transform.GetChild(0).name);
             WanderingAI walker = play.Find<WanderingAI>();
             Assert.NotEqual(new Vector3(-50, 0, 300), walker.transform.position);
-            Assert.Equal(90, Quaternion.Angle(Quaternion.identity, walker.transform.rotation), 1);
+            // It turns again within each 1.5 seconds.
+            Quaternion heading = walker.transform.rotation;
+            play.Run("wait 1.6");
+            Assert.True(Quaternion.Angle(heading, walker.transform.rotation) > 89);
         }
 
         [Fact]

@@ -45,7 +45,8 @@ public class ModifyPrefab : MonoBehaviour {
 		//Destroy current holded object
 
 		if (CustomEnvironmentController != null) {
-			if(CustomEnvironmentController.CurrentItem != null)
+			// Still held after a release outside the screen area, this object or a marker stays.
+			if(CustomEnvironmentController.CurrentItem != null && CustomEnvironmentController.CurrentItem != gameObject && !CustomEnvironmentController.CurrentItem.GetComponent<MoveTrackSegment>())
 				Destroy(CustomEnvironmentController.CurrentItem);
 			CustomEnvironmentController.CurrentItem = this.gameObject;
 			FollowCameraController.target = this.transform;

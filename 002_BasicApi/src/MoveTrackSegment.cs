@@ -57,9 +57,9 @@ public class MoveTrackSegment : MonoBehaviour {
 		Debug.Log ("Move Object Track Segment");
 		GetComponent<cakeslice.Outline> ().enabled = true;
 		if (CustomEnvironmentController != null) {
-			if (CustomEnvironmentController.CurrentItem != null) {
-				// Whatever object CurrentItem held is destroyed before this marker takes its
-				// place.
+			if (CustomEnvironmentController.CurrentItem != null && !CustomEnvironmentController.CurrentItem.GetComponent<MoveTrackSegment> ()) {
+				// An object that CurrentItem held is destroyed before this marker takes its place;
+				// a marker still held after a release outside the screen area stays.
 				Destroy (CustomEnvironmentController.CurrentItem);
 			}
 			CustomEnvironmentController.CurrentItem = gameObject;

@@ -35,8 +35,9 @@ public class WanderingAI : MonoBehaviour
             waitTime = 0.5f;
         }
 
-        yield return new WaitForSeconds(1.5f);
+        yield return new WaitForSeconds(waitTime);
         transform.Rotate(0, 90f, 0);
+        StartCoroutine(SideTurn());
     }
 
 }
