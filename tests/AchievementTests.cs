@@ -82,17 +82,16 @@ namespace Tests
             Assert.Equal(Color.yellow, screen.AchievementImage[1].color);
             Assert.Equal(Color.grey, screen.AchievementImage[2].color);
             Assert.Contains("TotalAchievementPoints: 5", play.Run("show"));
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 3; i++)
                 play.Run("call AchievementController.NextPage");
-            Assert.Equal(42, screen.DisplayIndex);
-            Assert.Equal("", screen.AchievementTitles[0].text);
-            Assert.False(screen.AchievementImage[0].enabled);
+            Assert.Equal(36, screen.DisplayIndex);
+            Assert.True(screen.AchievementImage[5].enabled);
             play.Run("call AchievementController.NextPage");
             Assert.Equal(0, screen.DisplayIndex);
             play.Run("call AchievementController.PrevPage");
-            Assert.Equal(34, screen.DisplayIndex);
+            Assert.Equal(36, screen.DisplayIndex);
             play.Run("call AchievementController.PrevPage");
-            Assert.Equal(28, screen.DisplayIndex);
+            Assert.Equal(30, screen.DisplayIndex);
             Assert.Contains("Scene: Menu3d", play.Run("call AchievementController.BackToMenu", "frames 1"));
         }
 

@@ -95,10 +95,10 @@ namespace Tests
             Assert.True(train.TrainAnimations[0].GetComponent<Animation>().isPlaying);
             for (int i = 0; i < 70; i++)
                 play.Run("call TrainController.GoFaster");
-            Assert.Equal(40.5f, train.SplineCurvy.Speed);
+            Assert.Equal(40, train.SplineCurvy.Speed);
             for (int i = 0; i < 200; i++)
                 play.Run("call TrainController.GoSlower");
-            Assert.Equal(-40.5f, train.SplineCurvy.Speed);
+            Assert.Equal(-40, train.SplineCurvy.Speed);
         }
 
         [Fact]
@@ -107,7 +107,7 @@ namespace Tests
             Play play = Level("Desert", "Slider", "False", "RealSpeed", "True");
             for (int i = 0; i < 100; i++)
                 play.Run("call TrainController.GoFaster");
-            Assert.Equal(28.5f, play.Find<TrainController>().SplineCurvy.Speed);
+            Assert.Equal(28, play.Find<TrainController>().SplineCurvy.Speed);
         }
 
         [Fact]

@@ -133,7 +133,7 @@ namespace Tests
             Assert.Contains("TextOppositeTrain: Oncoming Trains: On", play.Run("show"));
             string shown = play.Run("call Options.ChangeCrashes", "call Options.ChangeUnits", "call Options.ChangeSlider", "call Options.ChangeStart", "call Options.ChangeRealSpeed", "call Options.ChangeInterface", "call Options.ChangeLeaderboards", "show");
             Assert.Contains("TextDerailments: Derailments: Off", shown);
-            Assert.Contains("TextUnits: Units: Metric", shown);
+            Assert.Contains("TextUnits: Units: Imperial", shown);
             Assert.Contains("TextSpeed: Speed Control: Buttons", shown);
             Assert.Contains("TextStart: Start: Stopped", shown);
             Assert.Contains("TextRealSpeed: Speed: Fixed", shown);
@@ -169,7 +169,7 @@ namespace Tests
             play.Run("axis Vertical -1", "wait 0.24", "axis Vertical 0", "frames 1");
             Assert.Equal(Color.gray, options.OptionsButtons[1].image.color);
             play.Run("hold Fire1", "wait 0.12", "release Fire1", "frames 6");
-            Assert.Equal("True", PlayerPrefs.GetString("Metric"));
+            Assert.Equal("False", PlayerPrefs.GetString("Metric"));
             Assert.Contains("Scene: Menu3d", play.Run("hold Fire7", "wait 0.12"));
         }
 

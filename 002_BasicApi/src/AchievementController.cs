@@ -149,9 +149,9 @@ public class AchievementController : MonoBehaviour {
     {
         DisplayIndex = DisplayIndex + DisplayMax;
 
-        // Wraps only once the start passes the count: with 45 entries and DisplayMax 6, 42 + 6 =
-        // 48 goes back to 0.
-        if(DisplayIndex > AchievementStatus.AchievementList.Count)
+        // Wraps once the start reaches the count: with 42 entries and DisplayMax 6, 36 + 6 = 42
+        // goes back to 0.
+        if(DisplayIndex >= AchievementStatus.AchievementList.Count)
         {
             DisplayIndex = 0;
         }
@@ -162,12 +162,12 @@ public class AchievementController : MonoBehaviour {
     public void PrevPage()
     {
 
-        // From the first page, jumps near the end before the subtraction below: with 45 entries
-        // and DisplayMax 6, 44 + (3 - 1) = 46, then 46 - 6 = 40.
+        // From the first page, jumps one page past the last page's start before the subtraction
+        // below: with 45 entries and DisplayMax 6, 42 + 6 = 48, then 48 - 6 = 42.
         if (DisplayIndex == 0)
         {
-            DisplayIndex = AchievementStatus.AchievementList.Count - 1 + 
-                (AchievementStatus.AchievementList.Count % DisplayMax - 1);
+            DisplayIndex = (AchievementStatus.AchievementList.Count - 1) / DisplayMax * DisplayMax + 
+                DisplayMax;
         }
 
         DisplayIndex = DisplayIndex - DisplayMax;

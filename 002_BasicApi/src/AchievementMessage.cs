@@ -1,7 +1,7 @@
 /*
  * Checks the shared achievement list every frame and pops up a message box for each achievement
  * not yet reported. Each one is marked reported and the list is saved, and a coroutine hides the
- * box four seconds later.
+ * box four seconds after the latest one.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -53,6 +53,7 @@ public class AchievementMessage : MonoBehaviour {
 
                     AchievementStatus.SaveAchievements();
 
+                    StopAllCoroutines();
                     StartCoroutine(HideAchievementMessage());
                 }
             }
@@ -64,7 +65,8 @@ public class AchievementMessage : MonoBehaviour {
 
     IEnumerator HideAchievementMessage()
     {
-        // Each report starts its own copy, which deactivates the box four seconds later.
+        // Each report stops the earlier copy and starts its own, which deactivates the box four
+        // seconds later.
         yield return new WaitForSeconds(4);
         MessageBox.gameObject.SetActive(false);
     }

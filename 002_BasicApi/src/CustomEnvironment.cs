@@ -337,7 +337,7 @@ public class CustomEnvironment: MonoBehaviour {
 
 	//Save Environment Prefabs
 	public void SaveEnvironment() {
-		for (int i = 0; i < EnvironmentItems.Length - 1; i++) {
+		for (int i = 0; i < PlayerPrefs.GetInt ("PlacedObjectsCount-"+TrackIndex); i++) {
 			if (PlayerPrefs.HasKey ("PlacedObjectsPosition"+i+"-"+TrackIndex)) {
 				PlayerPrefs.DeleteKey ("PlacedObjectsPosition"+i+"-"+TrackIndex);
 			}

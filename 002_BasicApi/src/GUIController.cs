@@ -222,25 +222,26 @@ public class GUIController : MonoBehaviour {
             float DistanceSubwayStart = Vector3.Distance(Train.transform.position, Train.SubwayStart.position);
             float DistanceSubwayExit = Vector3.Distance(Train.transform.position, Train.SubwayExit.position);
 
+            // Each switch runs once, on the frame the train comes within 10 of the marker.
             if (Train.SplineCurvy.Speed >= 0) {
-                if (DistanceSubwayStart <= 10) {
+                if (DistanceSubwayStart <= 10 && !Train.Subway) {
                     Train.Subway = true;
                     Train.TrainCameraIndex = 0;
                     ChangeCamera();
                 } else {
-                    if (DistanceSubwayExit <= 10) {
+                    if (DistanceSubwayExit <= 10 && Train.Subway) {
                         Train.Subway = false;
                         Train.TrainCameraIndex = 6;
                         ChangeCamera();
                     }
                 }
             } else {
-                if (DistanceSubwayExit <= 10) {
+                if (DistanceSubwayExit <= 10 && !Train.Subway) {
                     Train.Subway = true;
                     Train.TrainCameraIndex = 0;
                     ChangeCamera();
                 } else {
-                    if (DistanceSubwayStart <= 10) {
+                    if (DistanceSubwayStart <= 10 && Train.Subway) {
                         Train.Subway = false;
                         Train.TrainCameraIndex = 6;
                         ChangeCamera();

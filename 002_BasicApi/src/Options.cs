@@ -122,7 +122,7 @@ public class Options : MonoBehaviour
             }
         }
 
-        if (PlayerPrefs.GetString("Metric") != null)
+        if (PlayerPrefs.HasKey("Metric"))
         {
             if (PlayerPrefs.GetString("Metric") == "True")
             {
@@ -134,7 +134,7 @@ public class Options : MonoBehaviour
             }
         }
 
-        if (PlayerPrefs.GetString("Slider") != null)
+        if (PlayerPrefs.HasKey("Slider"))
         {
             if (PlayerPrefs.GetString("Slider") == "True")
             {
@@ -636,7 +636,7 @@ public class Options : MonoBehaviour
 
         if (thisLanguageManager.language == "es")
         {
-            return "Espagnol";
+            return "Español";
         }
         if (thisLanguageManager.language == "it")
         {

@@ -288,11 +288,11 @@ public class TrainController : MonoBehaviour
             MySoundManager[SelectedEngine].PlayBreaks();
         }
         Debug.Log("Stop Train");
+        // The braking coroutine clears BreakesAdjusted once the train stands.
         if (SplineCurvy.Speed > 0)
             StartCoroutine(SlowerBreaksWait());
         else if (SplineCurvy.Speed < 0)
             StartCoroutine(FasterWait());
-        BreakesAdjusted = false;
     }
 
     //Start the train by adjusting speeds and restarting engine sounds
@@ -322,6 +322,7 @@ public class TrainController : MonoBehaviour
             yield return new WaitForSeconds(.2f);
             GoSlower();
         }
+        BreakesAdjusted = false;
     }
 
     public IEnumerator SlowerWait(float Target = 0)
@@ -341,6 +342,7 @@ public class TrainController : MonoBehaviour
             yield return new WaitForSeconds(.25f);
             GoFaster();
         }
+        BreakesAdjusted = false;
     }
 
     //If passenger trains only show door open/close buttons when stopped
@@ -695,7 +697,7 @@ public class TrainController : MonoBehaviour
         {
             Top = TrainInformation.TrainInformation[SelectedEngine].CurvyTopSpeed;
         }
-        if (SplineCurvy.Speed <= Top)
+        if (SplineCurvy.Speed < Top)
         {
             SplineCurvy.Speed += .5f;
             TenderController.Speed = SplineCurvy.Speed;
@@ -722,7 +724,7 @@ public class TrainController : MonoBehaviour
             Bottom = TrainInformation.TrainInformation[SelectedEngine].CurvyTopSpeed * -1;
         }
 
-        if (SplineCurvy.Speed >= Bottom)
+        if (SplineCurvy.Speed > Bottom)
         {
             SplineCurvy.Speed -= amount;
             TenderController.Speed = SplineCurvy.Speed;
@@ -1207,6 +1209,8 @@ public class TrainController : MonoBehaviour
     //Running preferences for distance and score
     public void FixedUpdate()
     {
+            if (IsOppositeTrain)
+                return;
             try
             {
                 Score += (Time.deltaTime * .000277778f) * SplineCurvy.Speed * 6;
