@@ -1690,6 +1690,7 @@ public class TrainController : MonoBehaviour
             CameraSP4449.farClipPlane = 600.0f;
             CameraGEAC4400CW.farClipPlane = 600.0f;
             CameraSantaFeE1.farClipPlane = 600.0f;
+            CameraES44DC.farClipPlane = 600.0f;
         }
     }
 
