@@ -21,6 +21,15 @@ namespace Tests
 
         static string Place(Play play) { return play.Run("down", "frames 3", "up", "frames 2"); }
 
+        // Presses what stands at over, from a camera straight above it, releases outside the screen
+        // area, and presses it again.
+        static void PressReleaseOutsideAndPressAgain(Play play, Vector3 over)
+        {
+            Camera.main.transform.position = over + new Vector3(0, 50, 0);
+            Camera.main.transform.rotation = Quaternion.Euler(90, 0, 0);
+            play.Run("mouse 960 540", "down", "frames 1", "mouse 100 540", "up", "frames 1", "mouse 960 540", "frames 1", "down", "frames 1");
+        }
+
         static GameObject[] Placed() { return Host.SceneObjects.Where(g => g.name.StartsWith("Item") && g.transform.parent != null && g.transform.parent.name == "PrefabContainer").ToArray(); }
 
         [Fact]
@@ -199,9 +208,7 @@ namespace Tests
             Assert.Equal(1, custom.PrefabID);
             Assert.Single(Placed());
             // Released outside the screen area, it stays held, and pressing it again keeps it.
-            Camera.main.transform.position = item.transform.position + new Vector3(0, 50, 0);
-            Camera.main.transform.rotation = Quaternion.Euler(90, 0, 0);
-            play.Run("mouse 960 540", "down", "frames 1", "mouse 100 540", "up", "frames 1", "mouse 960 540", "frames 1", "down", "frames 1");
+            PressReleaseOutsideAndPressAgain(play, item.transform.position);
             Assert.True(item);
             Assert.Same(item, custom.CurrentItem);
         }
@@ -227,9 +234,8 @@ namespace Tests
             Assert.False(play.Find<FollowCamera>().TrackModifier);
             Vector3 moved = point.transform.position;
             // Released outside the screen area, it stays held, and pressing it again keeps it.
-            Camera.main.transform.position = moved + new Vector3(0, 50, 0);
-            Camera.main.transform.rotation = Quaternion.Euler(90, 0, 0);
-            play.Run("mouse 960 540", "down", "frames 1", "mouse 100 540", "up", "frames 1", "mouse 960 540", "frames 1", "down", "frames 1", "up", "frames 1");
+            PressReleaseOutsideAndPressAgain(play, moved);
+            play.Run("up", "frames 1");
             Assert.True(marker);
             moved = point.transform.position;
             play.Run("call ModifyTrack.SaveEnvironment");
