@@ -1,4 +1,4 @@
-// Jobs J44-J47: achievements and the game services' status helper.
+// Achievements and the game services' status helper.
 using System.Linq;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
@@ -19,7 +19,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J44_EarnedAchievementsAreSavedLoadedAfterARestartAndDeleted()
+        public void EarnedAchievementsAreSavedLoadedAfterARestartAndDeleted()
         {
             Play play = OpenFirebox(1);
             Assert.True(AchievementStatus.isAchievementEarned("Fire Man"));
@@ -68,7 +68,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J45_PagesOfSixWrapWithEarnedColours()
+        public void PagesOfSixWrapWithEarnedColours()
         {
             Play play = OpenFirebox(1);
             string shown = play.Run("load Achievements", "show");
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J46_EachNewAchievementPopsUpOnceForFourSeconds()
+        public void EachNewAchievementPopsUpOnceForFourSeconds()
         {
             // The popup shows in the frame of the click.
             Play play = OpenFirebox(1);
@@ -115,7 +115,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J47_PositiveStatusesAreSuccess()
+        public void PositiveStatusesAreSuccess()
         {
             Assert.True(CommonTypesUtil.StatusIsSuccess(ResponseStatus.Success));
             Assert.True(CommonTypesUtil.StatusIsSuccess(ResponseStatus.SuccessWithStale));

@@ -1,4 +1,4 @@
-// Jobs J36-J43: the custom environment.
+// The custom environment.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -33,7 +33,7 @@ namespace Tests
         static GameObject[] Placed() { return Host.SceneObjects.Where(g => g.name.StartsWith("Item") && g.transform.parent != null && g.transform.parent.name == "PrefabContainer").ToArray(); }
 
         [Fact]
-        public void J36_TrackSelectorWrapsStartsAndClears()
+        public void TrackSelectorWrapsStartsAndClears()
         {
             Play play = new Play("TrackSelector");
             TrackSelector selector = play.Find<TrackSelector>();
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J37_TheRequestedTrackStartsInEditMode()
+        public void TheRequestedTrackStartsInEditMode()
         {
             Play play = Custom(1);
             CustomEnvironment custom = play.Find<CustomEnvironment>();
@@ -70,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J38_AClickPlacesTheChosenObjectOnTheGround()
+        public void AClickPlacesTheChosenObjectOnTheGround()
         {
             Play play = Custom(1);
             CustomEnvironment custom = play.Find<CustomEnvironment>();
@@ -133,7 +133,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J39_ClearAllBehindTheQuestionAndGroundTextures()
+        public void ClearAllBehindTheQuestionAndGroundTextures()
         {
             Play play = Custom(1);
             CustomEnvironment custom = play.Find<CustomEnvironment>();
@@ -157,7 +157,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J40_PlayModeSavesTheTrackAndTheNextVisitLoadsIt()
+        public void PlayModeSavesTheTrackAndTheNextVisitLoadsIt()
         {
             Play play = Custom(2);
             CustomEnvironment custom = play.Find<CustomEnvironment>();
@@ -191,7 +191,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J41_APlacedObjectIsPickedUpAndMovedAgain()
+        public void APlacedObjectIsPickedUpAndMovedAgain()
         {
             Play play = Custom(1);
             CustomEnvironment custom = play.Find<CustomEnvironment>();
@@ -214,7 +214,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J42_MarkersMoveTheirControlPointsAndAreSavedPerTrack()
+        public void MarkersMoveTheirControlPointsAndAreSavedPerTrack()
         {
             Play play = Custom(1);
             CustomEnvironment custom = play.Find<CustomEnvironment>();
@@ -259,7 +259,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J43_TerrainIsRaisedLoweredSavedAndLoaded()
+        public void TerrainIsRaisedLoweredSavedAndLoaded()
         {
             Play play = Custom(1);
             TerrainPainter painter = play.Find<TerrainPainter>();

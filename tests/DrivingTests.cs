@@ -1,4 +1,4 @@
-// Jobs J13-J23: driving a train in a level.
+// Driving a train in a level.
 using System.Linq;
 using AssemblyCSharp;
 using UnityEngine;
@@ -19,7 +19,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J13_LevelStartAppliesTheSavedChoices()
+        public void LevelStartAppliesTheSavedChoices()
         {
             Play play = new Play("Menu3d");
             PlayerPrefs.SetInt("SelectedEngine", 11);
@@ -81,7 +81,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14_SpeedFromKeysButtonsAndController()
+        public void SpeedFromKeysButtonsAndController()
         {
             Play play = Level("Desert", "Slider", "False");
             TrainController train = play.Find<TrainController>();
@@ -128,7 +128,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_BreaksStopWithSparksAndResume()
+        public void BreaksStopWithSparksAndResume()
         {
             Play play = Level("Desert");
             TrainController train = play.Find<TrainController>();
@@ -157,7 +157,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_ChangeEngineShowsItsTenderCarsAndTheOncomingTrainFollows()
+        public void ChangeEngineShowsItsTenderCarsAndTheOncomingTrainFollows()
         {
             Play play = Level("Desert");
             TrainController train = play.Find<TrainController>();
@@ -211,7 +211,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J17_CarSetsCycleAndOneShows()
+        public void CarSetsCycleAndOneShows()
         {
             Play play = Level("Desert");
             TrainController train = play.Find<TrainController>();
@@ -245,7 +245,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J18_CamerasCycleWithTheirTexts()
+        public void CamerasCycleWithTheirTexts()
         {
             Play play = Level("EnglishCountry");
             TrainController train = play.Find<TrainController>();
@@ -291,7 +291,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J19_WeatherCyclesAndLightsFlip()
+        public void WeatherCyclesAndLightsFlip()
         {
             Play play = Level("Desert");
             GUIController gui = play.Find<GUIController>();
@@ -321,7 +321,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J20_HornAndBellFromButtonsKeysAndController()
+        public void HornAndBellFromButtonsKeysAndController()
         {
             Play play = Level("Desert");
             Assert.Contains("Sound: Diesel Horn", play.Run("call GUIController.PlayHorn"));
@@ -333,7 +333,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J21_InterfaceHidesAfterFiveSecondsAndReturnsOnInput()
+        public void InterfaceHidesAfterFiveSecondsAndReturnsOnInput()
         {
             Play play = Level("Desert");
             Canvas canvas = play.Find<GUIController>().MyCanvasNew.GetComponent<Canvas>();
@@ -354,7 +354,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_ScoreAndDistanceGrowAndAreSavedOnTheWayBack()
+        public void ScoreAndDistanceGrowAndAreSavedOnTheWayBack()
         {
             Play play = Level("Desert", "Slider", "False", "OppositeTrain", "False");
             play.Run("set SplineWalkerCon.Speed 20", "wait 60");
@@ -368,7 +368,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J23_SubwayTunnelSwitchesTheCamera()
+        public void SubwayTunnelSwitchesTheCamera()
         {
             Play play = Level("Subway");
             TrainController train = play.Find<TrainController>();

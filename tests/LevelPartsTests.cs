@@ -1,4 +1,4 @@
-// Jobs J24-J29: the level's components and the older spline cart.
+// The level's components and the older spline cart.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -10,7 +10,7 @@ namespace Tests
     public class LevelPartsTests
     {
         [Fact]
-        public void J24_SteamFollowsTheDirection()
+        public void SteamFollowsTheDirection()
         {
             Play play = Level("Desert", "Slider", "False");
             play.Run("set TrainController.SelectedEngine 11", "call GUIController.ChangeEngine", "set SplineWalkerCon.Speed -5", "frames 1");
@@ -20,7 +20,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J24_FireboxOpensFromTheCabAndEarnsFireManThenFireMaster()
+        public void FireboxOpensFromTheCabAndEarnsFireManThenFireMaster()
         {
             Play play = Level("Desert");
             play.Run("set TrainController.SelectedEngine 24", "call GUIController.ChangeEngine", "call GUIController.ChangeCamera", "mouse 960 540");
@@ -39,7 +39,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_ArrowKeysAndSwipesSwitchTheCabViews()
+        public void ArrowKeysAndSwipesSwitchTheCabViews()
         {
             Play play = Level("Desert");
             SwipeHandler swipe = play.Find<SwipeHandler>();
@@ -56,7 +56,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_MouseLookTurnsOnlyInsideItsBand()
+        public void MouseLookTurnsOnlyInsideItsBand()
         {
             Play play = Level("Desert");
             Transform look = play.Find<MouseLook>().transform;
@@ -71,7 +71,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_TrackWidthCullingAndTheFollowedTrack()
+        public void TrackWidthCullingAndTheFollowedTrack()
         {
             Play play = Level("Desert");
             TrainController train = play.Find<TrainController>();
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J27_QualityIsAppliedToCameraTerrainAndSettings()
+        public void QualityIsAppliedToCameraTerrainAndSettings()
         {
             Play play = Level("KidsScene", "PerformanceLevel", "Very Low");
             Assert.Equal(0, QualitySettings.GetQualityLevel());
@@ -117,7 +117,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J28_SceneryHolidaySignalCrossingSpawnerAndWalker()
+        public void SceneryHolidaySignalCrossingSpawnerAndWalker()
         {
             Play play = Level("Desert");
             DateTime now = DateTime.Now;
@@ -147,7 +147,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J28_FlagCanvasMeshesAndOverlay()
+        public void FlagCanvasMeshesAndOverlay()
         {
             Play play = Level("Desert");
             Assert.Equal(new Vector3(6.5f, 0, 7), play.Find<FlagOffset>().transform.position);
@@ -164,7 +164,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J29_OlderCartsKeepTheirGapsBehindTheEngine()
+        public void OlderCartsKeepTheirGapsBehindTheEngine()
         {
             Play play = Level("Desert");
             TrainController train = play.Find<TrainController>();

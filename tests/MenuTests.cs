@@ -1,4 +1,4 @@
-// Jobs J1-J12: menu, options, language, train chooser, ticket, more info and score screen.
+// Menu, options, language, train chooser, ticket, more info and score screen.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,7 +9,7 @@ namespace Tests
     public class MenuTests
     {
         [Fact]
-        public void J1_FirstMenuStartWritesDefaultsAndRestoresTheRoute()
+        public void FirstMenuStartWritesDefaultsAndRestoresTheRoute()
         {
             Play play = new Play();
             play.Run("set SystemInfo.systemMemorySize 3000", "load Menu3d");
@@ -46,7 +46,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J2_RoutesWrapBothWaysAndSaveTheRequest()
+        public void RoutesWrapBothWaysAndSaveTheRequest()
         {
             Play play = new Play("Menu3d");
             Menu3D menu = play.Find<Menu3D>();
@@ -81,7 +81,7 @@ namespace Tests
         [InlineData(1, "TrainChooser")]
         [InlineData(9, "KidsScene")]
         [InlineData(10, "TrackSelector")]
-        public void J3_StartLoadsTheChooserKidsOrCustomScene(int route, string scene)
+        public void StartLoadsTheChooserKidsOrCustomScene(int route, string scene)
         {
             Play play = new Play("Menu3d");
             string printed = play.Run("set Menu3D.CurrentLevel " + route, "call Menu3D.DisplayCurrentLevel", "call Menu3D.StartSelectedLevel");
@@ -92,7 +92,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_OptionsAreLoadedWithTheirRequest()
+        public void OptionsAreLoadedWithTheirRequest()
         {
             Play play = new Play("Menu3d");
             Assert.Contains("Scene: Options", play.Run("call Menu3D.LoadOptionsScene", "frames 1"));
@@ -100,7 +100,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_ControllerMovesTheHighlightAndPressesIt()
+        public void ControllerMovesTheHighlightAndPressesIt()
         {
             Play play = new Play("Menu3d");
             Menu3D menu = play.Find<Menu3D>();
@@ -116,7 +116,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J5_LinksOpenTheirAddresses()
+        public void LinksOpenTheirAddresses()
         {
             Play play = new Play("Menu3d");
             string printed = play.Run("call Menu3D.TwitterFollow", "call Menu3D.FacebookFollow", "call Menu3D.MoreGames");
@@ -126,7 +126,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J6_OptionsShowSaveAndReturn()
+        public void OptionsShowSaveAndReturn()
         {
             Play play = new Play("Menu3d");
             play.Run("call Menu3D.LoadOptionsScene", "frames 2");
@@ -174,7 +174,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_LanguagesCycleFromTheThirdAndTheMenuFollows()
+        public void LanguagesCycleFromTheThirdAndTheMenuFollows()
         {
             Play play = new Play("Options");
             Assert.Contains("TextLanguage: Polski", play.Run("call Options.ChangeLanguage", "show"));
@@ -187,7 +187,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_ChooserShowsTheRouteDefaultAndBrowses()
+        public void ChooserShowsTheRouteDefaultAndBrowses()
         {
             Play play = new Play();
             PlayerPrefs.SetInt("LevelRequested", 10);
@@ -239,7 +239,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_TheChosenEngineIsDrivenInTheRoutesLevel()
+        public void TheChosenEngineIsDrivenInTheRoutesLevel()
         {
             Play play = new Play("Menu3d");
             play.Run("call Menu3D.NextLevel", "call Menu3D.StartSelectedLevel", "frames 2", "call TrainChooser.Next");
@@ -264,7 +264,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_TicketShowsTheRoutesCitiesAndToday()
+        public void TicketShowsTheRoutesCitiesAndToday()
         {
             Play play = new Play();
             PlayerPrefs.SetInt("LevelRequested", 12);
@@ -275,7 +275,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_MoreInfoShowsCopyrightAndVersion()
+        public void MoreInfoShowsCopyrightAndVersion()
         {
             Play play = new Play("MoreInfo");
             string shown = play.Run("show");
@@ -285,7 +285,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12_ScoreScreenShowsSavedValuesAndShares()
+        public void ScoreScreenShowsSavedValuesAndShares()
         {
             Play play = new Play();
             PlayerPrefs.SetInt("Score", 12);

@@ -1,4 +1,4 @@
-// Jobs J30-J35: passengers, coupling, shunting, track end, oncoming train and railway crane.
+// Passengers, coupling, shunting, track end, oncoming train and railway crane.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -28,7 +28,7 @@ namespace Tests
         static int Passengers() { return Host.SceneObjects.Count(g => g.name.StartsWith("Passenger")); }
 
         [Fact]
-        public void J30_OpenDoorsAtAStationLetPassengersOnAndTenEarnAPoint()
+        public void OpenDoorsAtAStationLetPassengersOnAndTenEarnAPoint()
         {
             Play play = StoppedAtStation();
             TrainController train = play.Find<TrainController>();
@@ -78,7 +78,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J31_CouplingTogglesWithSpriteAndSound()
+        public void CouplingTogglesWithSpriteAndSound()
         {
             Play play = Level("Desert");
             CoupleController couple = play.Find<CoupleController>();
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J32_ShuntingCarsCoupleFollowAndStayWhenDecoupled()
+        public void ShuntingCarsCoupleFollowAndStayWhenDecoupled()
         {
             Play play = IntoTheSidingCars("30", out ShuntingController[] cars);
             TrainController train = play.Find<TrainController>();
@@ -114,7 +114,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J32_TheCarBehindCouplesToTheTrainsBackAndFollows()
+        public void TheCarBehindCouplesToTheTrainsBackAndFollows()
         {
             Play play = Level("Desert", "Slider", "False");
             TrainController train = play.Find<TrainController>();
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J33_TheTrackEndCrashesCountsAndBacksOff()
+        public void TheTrackEndCrashesCountsAndBacksOff()
         {
             Play play = Level("Desert", "Slider", "False");
             TrainController train = play.Find<TrainController>();
@@ -178,7 +178,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J33_ShuntingCarsPushedToTheSidingsEndCrashThroughItsStopper()
+        public void ShuntingCarsPushedToTheSidingsEndCrashThroughItsStopper()
         {
             Play play = IntoTheSidingCars("39", out ShuntingController[] cars);
             TrainController train = play.Find<TrainController>();
@@ -195,7 +195,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J34_OncomingTrainStopsAtAStationAndRestartsAfterAMinute()
+        public void OncomingTrainStopsAtAStationAndRestartsAfterAMinute()
         {
             Play play = Level("Desert");
             play.Run("set TrainController.SelectedEngine 15", "call GUIController.ChangeEngine", "frames 1");
@@ -213,7 +213,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J35_CraneLoadsThreeCratesThenUnloadsEachScoring()
+        public void CraneLoadsThreeCratesThenUnloadsEachScoring()
         {
             Play play = Level("Desert", "Slider", "False", "OppositeTrain", "False");
             RailwayCrane crane = play.Find<RailwayCrane>();
