@@ -81,8 +81,7 @@ public class GUIController : MonoBehaviour {
 
         if (SliderEnabled == true) {
             if (PlayerPrefs.HasKey("StartStopped")) {
-                string getStart = PlayerPrefs.GetString("StartStopped");
-                if (getStart == "True") {
+                if (PlayerPrefs.GetString("StartStopped") == "True") {
                     SpeedSlider.value = 0;
                 }
             }

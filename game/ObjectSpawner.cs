@@ -29,7 +29,7 @@ public class ObjectSpawner : MonoBehaviour
     void OnEnable()
     {
 
-        SpawnedPrefab = (GameObject)Instantiate(PrefabToSpawn, transform);
+        SpawnedPrefab = Instantiate(PrefabToSpawn, transform);
     }
 
 }

@@ -61,8 +61,7 @@ public class Options : MonoBehaviour
 
         if (PlayerPrefs.HasKey("Leaderboards"))
         {
-            string tmp = PlayerPrefs.GetString("Leaderboards");
-            if (tmp == "False")
+            if (PlayerPrefs.GetString("Leaderboards") == "False")
             {
                 Leaderboards = false;
             }
@@ -74,8 +73,7 @@ public class Options : MonoBehaviour
 
         if (PlayerPrefs.HasKey("StartStopped"))
         {
-            string tmp = PlayerPrefs.GetString("StartStopped");
-            if (tmp == "True")
+            if (PlayerPrefs.GetString("StartStopped") == "True")
             {
                 StartStopped = true;
             }
@@ -85,8 +83,7 @@ public class Options : MonoBehaviour
 
         if (PlayerPrefs.HasKey("RealSpeed"))
         {
-            string tmp = PlayerPrefs.GetString("RealSpeed");
-            if (tmp == "False")
+            if (PlayerPrefs.GetString("RealSpeed") == "False")
             {
                 RealSpeed = false;
             }

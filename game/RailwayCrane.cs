@@ -76,13 +76,13 @@ public class RailwayCrane : MonoBehaviour
 				{
 					// A new crate is spawned only while fewer than CrateCountMax objects carry the
 					// trainCargo tag; otherwise the nearest loose one is reused.
-					if (((GameObject[]) GameObject.FindGameObjectsWithTag("trainCargo")).Length < CrateCountMax)
+					if (GameObject.FindGameObjectsWithTag("trainCargo").Length < CrateCountMax)
 					{
-						cargo = (GameObject)Instantiate(cargoPrefab);
+						cargo = Instantiate(cargoPrefab);
 					}
 					else
 					{
-						cargo = GetClosestCargo(((GameObject[]) GameObject.FindGameObjectsWithTag("trainCargo"))).gameObject;
+						cargo = GetClosestCargo(GameObject.FindGameObjectsWithTag("trainCargo")).gameObject;
 					}
 					
 					cargo.transform.position = craneHook.transform.position;
@@ -120,7 +120,7 @@ public class RailwayCrane : MonoBehaviour
 				{
 					// With Load false, GetClosestCargo skips no crates, so kinematic crates fixed
 					// to craneContainer can be taken.
-					cargo = GetClosestCargo(((GameObject[]) GameObject.FindGameObjectsWithTag("trainCargo"))).gameObject;
+					cargo = GetClosestCargo(GameObject.FindGameObjectsWithTag("trainCargo")).gameObject;
 					cargo.transform.position = craneHook.transform.position;
 					cargo.transform.parent = craneHook.transform;
 					cargo.GetComponent<Rigidbody>().useGravity = false;

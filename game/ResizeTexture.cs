@@ -7,26 +7,22 @@ using UnityEngine;
 [System.Serializable]
 public class ResizeTexture : MonoBehaviour
 {
-	public ResizeTexture()
-	{
-	}
-
 	// Use this for initialization
 	public void Start()
 	{
 		// pixelInset is a Rect struct, so each field is changed on a copy and written back. On a
 		// 1920 by 1080 screen the result is x 0, y 0, width 1920, height 1080.
 		Rect inset = this.gameObject.GetComponent<GUITexture>().pixelInset;
-		inset.width = (float)(Screen.width); 
+		inset.width = Screen.width;
 		this.gameObject.GetComponent<GUITexture>().pixelInset = inset;
 		inset = this.gameObject.GetComponent<GUITexture>().pixelInset;
-		inset.height = (float)(Screen.height);
+		inset.height = Screen.height;
 		this.gameObject.GetComponent<GUITexture>().pixelInset = inset;
 		inset = this.gameObject.GetComponent<GUITexture>().pixelInset;
-		inset.x = (float)(0);
+		inset.x = 0;
 		this.gameObject.GetComponent<GUITexture>().pixelInset = inset;
 		inset = this.gameObject.GetComponent<GUITexture>().pixelInset;
-		inset.y = (float)(0);
+		inset.y = 0;
 		this.gameObject.GetComponent<GUITexture>().pixelInset = inset;
 	}
 

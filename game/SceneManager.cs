@@ -11,10 +11,6 @@ public class SceneManager : MonoBehaviour
 {
     string performanceLevel;
 
-	public SceneManager()
-	{
-	}
-
 	// Use this for initialization
 	public void Start()
 	{
@@ -25,7 +21,7 @@ public class SceneManager : MonoBehaviour
 	{
 		// Also frees unreferenced assets and keeps the screen from dimming while the game runs.
 		Resources.UnloadUnusedAssets ();
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		// Cached in the field so Update can read it each frame. A stored value that matches none
 		// of the five names leaves every setting untouched.

@@ -57,7 +57,7 @@ public virtual IEnumerator SetSwitch ()
 public virtual void NewWaitTime ()
 {
 	// The integer Random.Range excludes its maximum, so waits are whole seconds from 10 to 19.
-	waitTime = (int)(Random.Range(minWait, maxWait));
+	waitTime = Random.Range(minWait, maxWait);
 }
 
 }

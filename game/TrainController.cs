@@ -138,16 +138,13 @@ public class TrainController : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("StartStopped") && !IsOppositeTrain)
         {
-            string TrainStopped = PlayerPrefs.GetString("StartStopped");
-            if (TrainStopped == "True")
+            if (PlayerPrefs.GetString("StartStopped") == "True")
             {
                 SplineCurvy.Speed = 0;
                 TenderController.Speed = 0;
-                int i = 0;
                 foreach (SplineWalkerDistance C in Carts)
                 {
                     C.Speed = 0;
-                    i++;
                 }
             }
         }

@@ -64,8 +64,8 @@ colorWhite = Color.white;
 		DayTimeWater2.enabled = true;
 	}
 	
-	// The value -1 keeps the device screen from sleeping during the ride.
-	Screen.sleepTimeout = -1;
+	// Keeps the device screen from sleeping during the ride.
+	Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	string PerfLevel = PlayerPrefs.GetString("PerformanceLevel");
 	// Higher levels draw farther: Medium sets a base map distance of 45, Low and Very Low use
 	// vertex-lit rendering with distance 0, and High uses 430 with a 600 far clip plane and no
