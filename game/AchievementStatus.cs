@@ -432,15 +432,15 @@ public static class AchievementStatus{
 	public static long CalculateTotalPoints(){
 		TotalPoints = 0;
 
-		int pos = 0;
+		int possiblePoints = 0;
 		foreach(Achievement ach in AchievementList){
 			if(ach.Earned == true){
 				TotalPoints += ach.AchievementValue;
 
 			}
-			pos += ach.AchievementValue;
+			possiblePoints += ach.AchievementValue;
 		}
-		Debug.Log(pos);
+		Debug.Log(possiblePoints);
 		return TotalPoints;
 	}
 

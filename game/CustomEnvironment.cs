@@ -96,7 +96,7 @@ public class CustomEnvironment: MonoBehaviour {
 	}
 
 	private void NewCurrentItem() {
-		CurrentItem = Instantiate (EnvironmentItems [PrefabID], StartingPrefabPos.position, EnvironmentItems [PrefabID].gameObject.transform.rotation, EnvironmentParentObject) as GameObject;
+		CurrentItem = Instantiate (EnvironmentItems [PrefabID], StartingPrefabPos.position, EnvironmentItems [PrefabID].gameObject.transform.rotation, EnvironmentParentObject);
 		followCamera.target = CurrentItem.transform;
 
 		if (RotationOn) {
@@ -383,7 +383,7 @@ public class CustomEnvironment: MonoBehaviour {
 			GroundMaterial.SetTexture ("_MainTex", GroundTextures [groundTextureIndex]);
 		}
 
-		bool h = false;
+		bool rotated = false;
 		if (PlayerPrefs.HasKey ("PlacedObjectsCount-"+TrackIndex)) {
 			int Count = PlayerPrefs.GetInt ("PlacedObjectsCount-"+TrackIndex);
 			for (int i = 0; i < Count; i++) {
@@ -395,18 +395,18 @@ public class CustomEnvironment: MonoBehaviour {
 						Vector3 SetPosition = PlayerPrefsX.GetVector3 ("PlacedObjectsPosition" + i+"-"+TrackIndex);
 
 						if (PlayerPrefs.HasKey ("PlacedObjectsRotate" + i+"-"+TrackIndex)) {
-							h = PlayerPrefsX.GetBool ("PlacedObjectsRotate" + i+"-"+TrackIndex);
+							rotated = PlayerPrefsX.GetBool ("PlacedObjectsRotate" + i+"-"+TrackIndex);
 						} else {
-							h = false;
+							rotated = false;
 						}
 						if (PrefabIndex < EnvironmentItems.Length) {
-							GameObject NewItem = Instantiate (EnvironmentItems [PrefabIndex], SetPosition, EnvironmentItems [PrefabIndex].gameObject.transform.rotation, EnvironmentParentObject) as GameObject;
+							GameObject NewItem = Instantiate (EnvironmentItems [PrefabIndex], SetPosition, EnvironmentItems [PrefabIndex].gameObject.transform.rotation, EnvironmentParentObject);
 							NewItem.GetComponent<cakeslice.Outline> ().RemoveOutline ();
 							NewItem.GetComponent<cakeslice.Outline> ().enabled = false;
 							NewItem.GetComponent<ModifyPrefab> ().enabled = true;
 
 							//Rotate
-							if (h) {
+							if (rotated) {
 								if (PrefabIndex == 0) {
 									NewItem.transform.Rotate (0, 0, 90);
 								} else if (PrefabIndex == 9) {
@@ -420,7 +420,7 @@ public class CustomEnvironment: MonoBehaviour {
 
 							PlacedObjectsIndex.Add (PrefabIndex);
 							PlacedObjectsPosition.Add (NewItem.transform.position);
-							PlacedObjectsRotate.Add (h);
+							PlacedObjectsRotate.Add (rotated);
 							//UndoStack
 							StackIndex += 1;
 							//if we are at our stack limit of 10, then need to shift stack down

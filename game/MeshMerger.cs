@@ -116,9 +116,9 @@ public class MeshMerger : MonoBehaviour
                 normals[n++] = normal;
             }
 
-            foreach (Vector2 vector2 in meshFilter.mesh.uv)
+            foreach (Vector2 uvCoordinate in meshFilter.mesh.uv)
             {
-                uv[u++] = vector2;
+                uv[u++] = uvCoordinate;
             }
 
             i2++;

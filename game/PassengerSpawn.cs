@@ -128,14 +128,14 @@ public class PassengerSpawn : MonoBehaviour {
 		else if (IndianScene) {MyPos.y -= 0.9f;}
 
 		//Randomly select the passenger model
-		int Random = UnityEngine.Random.Range (1,7);
+		int passengerModel = Random.Range (1,7);
 		GameObject Passenger;
-		if (Random == 1) {Passenger = (GameObject)Instantiate (PassengerPrefab,MyPos, this.transform.rotation);}
-		else if (Random == 2) {Passenger = (GameObject)Instantiate (Passenger2Prefab,MyPos,this.transform.rotation);}
-		else if (Random == 3) {Passenger = (GameObject)Instantiate (Passenger3Prefab,MyPos, this.transform.rotation);}
-		else if (Random == 4) {Passenger = (GameObject)Instantiate (Passenger4Prefab,MyPos, this.transform.rotation);}
-		else if (Random == 5) {Passenger = (GameObject)Instantiate (Passenger5Prefab,MyPos, this.transform.rotation);}
-		else {Passenger = (GameObject)Instantiate (Passenger6Prefab,MyPos, this.transform.rotation);}
+		if (passengerModel == 1) {Passenger = Instantiate (PassengerPrefab,MyPos, this.transform.rotation);}
+		else if (passengerModel == 2) {Passenger = Instantiate (Passenger2Prefab,MyPos,this.transform.rotation);}
+		else if (passengerModel == 3) {Passenger = Instantiate (Passenger3Prefab,MyPos, this.transform.rotation);}
+		else if (passengerModel == 4) {Passenger = Instantiate (Passenger4Prefab,MyPos, this.transform.rotation);}
+		else if (passengerModel == 5) {Passenger = Instantiate (Passenger5Prefab,MyPos, this.transform.rotation);}
+		else {Passenger = Instantiate (Passenger6Prefab,MyPos, this.transform.rotation);}
 
 		//Re-scale the model for this engine
 		if (Engine.SelectedEngine == 47) {Passenger.transform.localScale= new Vector3 (0.66f,0.66f,0.66f);}

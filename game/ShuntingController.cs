@@ -78,14 +78,14 @@ public class ShuntingController : MonoBehaviour
 		MyTrainController.Shunting = false;// set shunting to false, if any car has a couple active, make it true.
 
 		//Update coupling status of each individual wagon
-		foreach (GameObject gameobject in ShuntingCars)
+		foreach (GameObject shuntingCar in ShuntingCars)
 		{
-			if (gameobject.gameObject.name == gameObject.name)
+			if (shuntingCar.name == gameObject.name)
 			{
 				continue;
 			}
-			ShuntingController shuntingController = gameobject.GetComponent<ShuntingController>();
-			FlexibleCarSpacer componentInChildren = gameobject.GetComponent<FlexibleCarSpacer>();
+			ShuntingController shuntingController = shuntingCar.GetComponent<ShuntingController>();
+			FlexibleCarSpacer carSpacer = shuntingCar.GetComponent<FlexibleCarSpacer>();
 
 			//only make the train wait if there is a wagon active.
 			if (shuntingController.BackCoupledToTrain || shuntingController.FrontCoupledToTrain)
@@ -93,13 +93,13 @@ public class ShuntingController : MonoBehaviour
 				MyTrainController.Shunting = true;
 			}
 
-			if (Vector3.Distance(MyFlexibleCarSpacer.RearCoupler.position, componentInChildren.FrontCoupler.position) <= FrontCoupleDistance + 0.15f)
+			if (Vector3.Distance(MyFlexibleCarSpacer.RearCoupler.position, carSpacer.FrontCoupler.position) <= FrontCoupleDistance + 0.15f)
 			{
-				MyFlexibleCarSpacer.BackCoupledTo = componentInChildren;
+				MyFlexibleCarSpacer.BackCoupledTo = carSpacer;
 			}
-			if (Vector3.Distance(MyFlexibleCarSpacer.FrontCoupler.position, componentInChildren.RearCoupler.position) <= FrontCoupleDistance)
+			if (Vector3.Distance(MyFlexibleCarSpacer.FrontCoupler.position, carSpacer.RearCoupler.position) <= FrontCoupleDistance)
 			{
-				MyFlexibleCarSpacer.FrontCoupledTo = componentInChildren;
+				MyFlexibleCarSpacer.FrontCoupledTo = carSpacer;
 			}
 		}
 
@@ -132,8 +132,8 @@ public class ShuntingController : MonoBehaviour
 
 			if (MyWalker.Spline.name == MyTrainController.SplineCurvy.Spline.name)
 			{
-				float num = 10f - MyFlexibleCarSpacer.MyWidth;
-				MyWalker.Distance = MyTrainController.SplineCurvy.Distance + (MyTrainController.TrainInformation.TrainInformation[MyTrainController.SelectedEngine].FrontCouplingDistance - 0.6f - num);
+				float widthOffset = 10f - MyFlexibleCarSpacer.MyWidth;
+				MyWalker.Distance = MyTrainController.SplineCurvy.Distance + (MyTrainController.TrainInformation.TrainInformation[MyTrainController.SelectedEngine].FrontCouplingDistance - 0.6f - widthOffset);
 			}
 		}
 		//coupled in front
@@ -151,63 +151,63 @@ public class ShuntingController : MonoBehaviour
 	//Function to fix coupling position based on double engine and tender of the locomotive
 	public float AdjustBackCoupleDistance()
 	{
-		float num = 0f;
+		float adjustment = 0f;
 		if (MyDoubleEngineController.DoubleEngineEnabled)
 		{
-			CartSpacer component = MyDoubleEngineController.DoubleEngines[MyTrainController.SelectedEngine].GetComponent<CartSpacer>();
-			num += component.Distance + component.InitDistanceOffset + 1f;
+			CartSpacer cartSpacer = MyDoubleEngineController.DoubleEngines[MyTrainController.SelectedEngine].GetComponent<CartSpacer>();
+			adjustment += cartSpacer.Distance + cartSpacer.InitDistanceOffset + 1f;
 		}
 		if (MyTrainController.GetTenderActive())
 		{
 			if (MyTrainController.SelectedEngine == 2)
 			{
-				num += 4.2f;
+				adjustment += 4.2f;
 			}
 			else if (MyTrainController.SelectedEngine == 12)
 			{
-				num += 5.1f;
+				adjustment += 5.1f;
 			}
 			else if (MyTrainController.SelectedEngine == 17)
 			{
-				num += 8.2f;
+				adjustment += 8.2f;
 			}
 			else if (MyTrainController.SelectedEngine == 24)
 			{
-				num += 9.4f;
+				adjustment += 9.4f;
 			}
 			else if (MyTrainController.SelectedEngine == 25)
 			{
-				num += 5.1f;
+				adjustment += 5.1f;
 			}
 			else if (MyTrainController.SelectedEngine == 28)
 			{
-				num += 9.2f;
+				adjustment += 9.2f;
 			}
 			else if (MyTrainController.SelectedEngine == 31)
 			{
-				num += 11f;
+				adjustment += 11f;
 			}
 			else if (MyTrainController.SelectedEngine == 41)
 			{
-				num += 8.2f;
+				adjustment += 8.2f;
 			}
 			else if (MyTrainController.SelectedEngine == 42)
 			{
-				num += 9.4f;
+				adjustment += 9.4f;
 			}
 			else if (MyTrainController.SelectedEngine == 46)
 			{
-				num += 1.1f;
+				adjustment += 1.1f;
 			}
 			else if (MyTrainController.SelectedEngine == 53)
 			{
-				num += 7.1f;
+				adjustment += 7.1f;
 			}
 			else
 			{
-				num += 8.8f;
+				adjustment += 8.8f;
 			}
 		}
-		return num;
+		return adjustment;
 	}
 }

@@ -12,15 +12,15 @@ public class StopperController : MonoBehaviour
 	// Update is called once per frame
 	private void Update()
 	{
-		if (Vector3.Distance(MyTrainController.transform.position, base.transform.position) < MyTrainController.TrainInformation.TrainInformation[MyTrainController.SelectedEngine].FrontCouplingDistance - 5f && !MyCrashHandler.Crashed)
+		if (Vector3.Distance(MyTrainController.transform.position, transform.position) < MyTrainController.TrainInformation.TrainInformation[MyTrainController.SelectedEngine].FrontCouplingDistance - 5f && !MyCrashHandler.Crashed)
 		{
 			MyCrashHandler.TrackEndCrash = true;
 			MyCrashHandler.GoBackAfterCrash = true;
 			MyCrashHandler.DoCrash(false);
 		}
-		foreach (GameObject gameObject in ShuntingCars)
+		foreach (GameObject shuntingCar in ShuntingCars)
 		{
-			if (Vector3.Distance(gameObject.transform.position, base.transform.position) < 5f && !MyCrashHandler.Crashed)
+			if (Vector3.Distance(shuntingCar.transform.position, transform.position) < 5f && !MyCrashHandler.Crashed)
 			{
 				MyCrashHandler.TrackEndCrash = true;
 				MyCrashHandler.GoBackAfterCrash = true;
@@ -29,7 +29,7 @@ public class StopperController : MonoBehaviour
 		}
 		if (MySplinePoint != null)
 		{
-			base.transform.position = MySplinePoint.position;
+			transform.position = MySplinePoint.position;
 		}
 	}
 

@@ -14,22 +14,22 @@ public class TrackCull : MonoBehaviour
     void Update()
     {
         if(SplineCurvy.Distance > 0){
-            float dist = SplineCurvy.Spline.DistanceToTF(SplineCurvy.Distance);
-            if(dist< 0.2){
+            float tf = SplineCurvy.Spline.DistanceToTF(SplineCurvy.Distance);
+            if(tf< 0.2){
                 // piece start
                 Tracks[0].GetComponent<Renderer>().enabled = true;
                 Tracks[1].GetComponent<Renderer>().enabled = false;
                 Tracks[2].GetComponent<Renderer>().enabled = false;
                 Tracks[3].GetComponent<Renderer>().enabled = true;
             }
-            else if(dist < 0.45){
+            else if(tf < 0.45){
                 // rail 1
                 Tracks[0].GetComponent<Renderer>().enabled = true;
                 Tracks[1].GetComponent<Renderer>().enabled = true;
                 Tracks[2].GetComponent<Renderer>().enabled = false;
                 Tracks[3].GetComponent<Renderer>().enabled = false;
             }
-            else if(dist < 0.7){
+            else if(tf < 0.7){
                 // rail 2
                 Tracks[0].GetComponent<Renderer>().enabled = false;
                 Tracks[1].GetComponent<Renderer>().enabled = true;

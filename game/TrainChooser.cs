@@ -118,13 +118,13 @@ public class TrainChooser : MonoBehaviour {
 	// loads level
 	public void LoadNextLevel(){
 
-		int key = EngineIndex - 1;
-		if(key<0)key = Engines.Length - 1 ;
-		else if(key> 31 && key <38) key = 31 ;
-		else if(EngineIndex == 40)  key = 40 ;
+		int selectedEngine = EngineIndex - 1;
+		if(selectedEngine<0)selectedEngine = Engines.Length - 1 ;
+		else if(selectedEngine> 31 && selectedEngine <38) selectedEngine = 31 ;
+		else if(EngineIndex == 40)  selectedEngine = 40 ;
 
 
-		PlayerPrefs.SetInt("SelectedEngine", key ) ;
+		PlayerPrefs.SetInt("SelectedEngine", selectedEngine ) ;
 		PlayerPrefs.SetInt("LevelRequested", LevelRequested ) ;
 
 		string eName = "SelectedEngine" ;

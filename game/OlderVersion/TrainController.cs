@@ -393,9 +393,9 @@ public class TrainController : MonoBehaviour
             if (IsOppositeTrain)
                 children.Reverse();
 
-            Transform[] _TransformList = new Transform[numChildren];
-            _TransformList = (Transform[])children.ToArray(typeof(Transform));
-            return _TransformList;
+            Transform[] transformList = new Transform[numChildren];
+            transformList = (Transform[])children.ToArray(typeof(Transform));
+            return transformList;
         }
         else
             return null;
@@ -895,7 +895,7 @@ public class TrainController : MonoBehaviour
         StopSpeed = mSplineInterp.SpeedCount;
         BreakesAdjusted = true;
         if (StopSpeed > 0)
-            audio.PlayOneShot(SubwayBreak, (float)StopSpeed * 2);
+            audio.PlayOneShot(SubwayBreak, StopSpeed * 2);
         else
             audio.PlayOneShot(SubwayBreak, (float)-StopSpeed*2);
         if (mSplineInterp.SpeedCount > 0)
